@@ -65,7 +65,7 @@ namespace albeLix.Tools.Main
             try
             {
                 string errMsg = "";
-                var rstData = VipDecrypt.HttpHelper.HttpPost(txtServerURL.Text.Trim() + "/api/eShopAPI/GetConnection", "", ref errMsg, 10000);
+                var rstData = global::VipDecrypt.HttpHelper.HttpPost(txtServerURL.Text.Trim() + "/api/eShopAPI/GetConnection", "", ref errMsg, 10000);
                 ApiResult reslut = JsonConvert.DeserializeObject<ApiResult>(rstData);
                 // A null or non-JSON response throws here or during deserialization, and the outer
                 // catch reports it as a connection failure.
