@@ -1,0 +1,120 @@
+-- Schema of the data service stand-in: only the tables and columns that the program's SQL uses,
+-- and the rows that a new store has. Applied when the database file is new.
+create table t_sys_system (sys_var_id varchar(30) primary key, sys_var_name nvarchar(60), sys_var_value varchar(100));
+create table t_sys_operator (oper_id varchar(6) primary key, oper_name nvarchar(20), oper_pw varchar(40));
+create table t_bd_branch_info (branch_no varchar(8) primary key, branch_name nvarchar(40), isviponly char(1) default '0');
+create table t_bd_payment_info (pay_way varchar(4) primary key, pay_name nvarchar(20), pay_flag char(1) default '0', rate numeric(16,4) default 1, pay_memo nvarchar(40));
+create table t_rm_vip_type (type_id varchar(2) primary key, type_name nvarchar(20), saving_flag char(1) default '1', limit_times numeric(16,4) default 0);
+create table t_rm_vip_saveset (branch_no varchar(200), start_amt numeric(16,4), send_amt numeric(16,4), send_acc numeric(16,4), acc_type char(1) default '0', send_cnt numeric(16,4), viptype_list varchar(200) default 'ALL', begin_date datetime, end_date datetime);
+create table t_rm_vip_amt_set (low_amt numeric(16,4), high_amt numeric(16,4), favourable_amt numeric(16,4));
+create table t_rm_vip_savelist (card_id varchar(20), card_no varchar(20), card_type varchar(2), branch_no varchar(8), flow_no varchar(30), db_flag char(1), consum_amt numeric(16,4), remain_amt numeric(16,4), oper_des nvarchar(40), oper_type char(1), oper_id varchar(6), ope_date datetime, memo varchar(255), real_amt numeric(16,4));
+create table t_rm_payflow (flow_id int, flow_no varchar(30), sale_amount numeric(16,4), branch_no varchar(8), pay_way varchar(4), sell_way char(1), card_no varchar(20), coin_no varchar(4), coin_rate numeric(16,4), pay_amount numeric(16,4), oper_id varchar(6), oper_date datetime, memo varchar(255), voucher_no varchar(30), shift_no varchar(10));
+create table t_sys_sheetno_flow (sheet_id varchar(4), branch_no varchar(8), sheet_value int, temp_value int, last_time datetime, primary key (sheet_id, branch_no));
+create table t_rm_vip_info (
+  card_id varchar(20) primary key,
+  card_no varchar(20),
+  card_type varchar(2),
+  vip_name nvarchar(20),
+  vip_sex varchar(2),
+  vip_tel varchar(20),
+  mobile varchar(20),
+  vip_email varchar(30),
+  social_id varchar(18),
+  bth_flag char(1),
+  birthday datetime,
+  vip_add varchar(80),
+  vip_zip varchar(10),
+  vip_tax numeric(16,4),
+  vip_start_date datetime,
+  vip_end_date datetime,
+  sav_start_date datetime,
+  sav_end_date datetime,
+  use_num int,
+  save_amt numeric(16,4) default 0,
+  residual_amt varchar(40),
+  consum_amt numeric(16,4) default 0,
+  consum_count int,
+  card_status char(1) default '0',
+  now_acc_num numeric(16,4) default 0,
+  acc_num numeric(16,4) default 0,
+  dec_num numeric(16,4) default 0,
+  branch_no varchar(8),
+  oper_date datetime,
+  pass varchar(40),
+  father_card varchar(20),
+  item_amt numeric(16,4),
+  source_card_id varchar(20),
+  marriage varchar(20),
+  homeplace varchar(20),
+  reg_place varchar(20),
+  live_place varchar(20),
+  company varchar(40),
+  duty varchar(20),
+  degree varchar(20),
+  salary_level char(1),
+  nation varchar(4),
+  height numeric(16,4),
+  weight numeric(16,4),
+  blood_type char(2),
+  favor varchar(50),
+  vip_credentials char(1),
+  vip_work char(1),
+  vip_intent char(1),
+  photo varchar(128),
+  picture_type varchar(4),
+  vip_add1 varchar(128),
+  memo varchar(255),
+  vip_add2 varchar(128),
+  annex_property1 varchar(40),
+  annex_property2 varchar(40),
+  annex_property3 varchar(40),
+  annex_property4 varchar(40),
+  annex_property5 varchar(40),
+  annex_property6 varchar(40),
+  annex_property7 varchar(40),
+  annex_property8 varchar(40),
+  annex_property9 varchar(40),
+  annex_property10 varchar(40),
+  vip_spec_date1 datetime,
+  vip_spec_date2 datetime,
+  vip_spec_date3 datetime,
+  oper_id varchar(6),
+  modify_date datetime,
+  com_flag char(1) default '0',
+  modify_oper varchar(6),
+  hz_pfwt char(1),
+  hz_date datetime,
+  hz_memo text,
+  hz_zz varchar(20),
+  hz_qgyy char(1),
+  hz_pffn varchar(50),
+  hz_gzsx varchar(50),
+  vip_zjm varchar(10),
+  sale_id varchar(6),
+  vip_creditamt numeric(16,4),
+  referrer_id varchar(20)
+);
+
+insert into t_sys_system (sys_var_id, sys_var_name, sys_var_value) values
+  ('DataBase_Version', '数据库版本', 'BK.20231201.01'),
+  ('pos_save_card_type', '储值卡类型', ''),
+  ('pos_save_ictype', 'IC卡类型', 'NONE'),
+  ('pos_save_Read_type', '读卡器类型', 'NONE'),
+  ('pos_save_Read_s', '读卡器波特率', '9600'),
+  ('pos_save_Read_Coe', '读卡器接口', 'NONE'),
+  ('M1', 'M1卡密码', ''),
+  ('pos_key_input', '允许手输卡号', '0'),
+  ('pos_key_input_sav', '充值允许手输卡号', '0'),
+  ('pos_sav_plus', '允许负数充值', '0');
+insert into t_sys_operator (oper_id, oper_name, oper_pw) values ('1001', '管理员', '');
+insert into t_bd_branch_info (branch_no, branch_name, isviponly) values ('0000', '总部', '0');
+insert into t_bd_payment_info (pay_way, pay_name, pay_flag, rate, pay_memo) values
+  ('RMB', '人民币', '0', 1, '系统默认'),
+  ('ZFB', '支付宝', '0', 1, '系统默认'),
+  ('WXF', '微信', '0', 1, '系统默认'),
+  ('CRD', '银行卡', '0', 1, '系统默认'),
+  ('WZF', '未支付', '0', 1, '系统默认');
+insert into t_rm_vip_type (type_id, type_name, saving_flag, limit_times) values
+  ('01', '普通会员', '1', 0),
+  ('02', '金卡会员', '1', 0),
+  ('03', '积分会员', '0', 0);
