@@ -162,7 +162,7 @@ namespace albeLix.Tools.EVipManager
                     }
                     else
                     {
-                        rw = new RW_SLE4442New();
+                        rw = new RW_SLE4442();
                         rw.Init(rdcom, rdbaud, md);
                     }
 
@@ -271,7 +271,7 @@ namespace albeLix.Tools.EVipManager
                             //如果是写卡再执行 会引发怪异问题
                             return true;
                         }
-                        rw = new RW_SLE4442New();
+                        rw = new RW_SLE4442();
                         rw.Init(rdcom, rdbaud, md);
                     }
                 }

@@ -7,7 +7,6 @@ using albeLix.Tools.EVipManager.MOD;
 using albeLix.Tools.EVipManager.BLL;
 using albeLix.Tools.Infrastructure;
 using System.Data;
-using albeLix.Tools.Infrastructure.Model;
 
 namespace albeLix.Tools.EVipManager
 {

@@ -704,7 +704,7 @@ namespace albeLix.Tools.EVipManager
                     buf = Gfunc.DecryptMoney(vipamt);
                     // The decrypted value is written back into the cell, so selecting the row
                     // again parses it and skips decryption.
-                    this.dgvVipInfo.SelectedRows[0].Cells["residual_amt"].Value =buf;
+                    this.dgvVipInfo.SelectedRows[0].Cells["residual_amt"].Value = buf.ToString();
                 }
             }
             catch (Exception ex)

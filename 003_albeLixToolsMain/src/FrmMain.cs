@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using albeLix.Tools.EVipManager;
 using albeLix.Tools.Infrastructure;
 
 namespace albeLix.Tools.Main
@@ -12,6 +13,9 @@ namespace albeLix.Tools.Main
     {
         private readonly Func<IPlugin>[] plugins =
         {
+            () => new FrmWrite(),
+            () => new FrmStorage(),
+            () => new FrmReCardPwd(),
             () => new global::VipDecrypt.Plugin()
         };
 

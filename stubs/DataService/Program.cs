@@ -229,7 +229,7 @@ namespace DataService
             using (var tran = conn.BeginTransaction())
             {
                 long rows = 0;
-                foreach (var script in scripts)
+                foreach (var script in scripts.Where(s => !string.IsNullOrWhiteSpace(s.Sql)))
                     using (var cmd = Command(script, conn))
                     {
                         cmd.Transaction = tran;

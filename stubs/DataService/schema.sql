@@ -115,6 +115,6 @@ insert into t_bd_payment_info (pay_way, pay_name, pay_flag, rate, pay_memo) valu
   ('CRD', '银行卡', '0', 1, '系统默认'),
   ('WZF', '未支付', '0', 1, '系统默认');
 insert into t_rm_vip_type (type_id, type_name, saving_flag, limit_times) values
-  ('01', '普通会员', '1', 0),
-  ('02', '金卡会员', '1', 0),
-  ('03', '积分会员', '0', 0);
+  ('01', '普通会员', '1', 9999),
+  ('02', '金卡会员', '1', 9999),
+  ('03', '积分会员', '0', 9999);

@@ -675,6 +675,11 @@ namespace albeLix.Tools.EVipManager.Device
                 ic_exit(icdev);
             }
         }
+        public void BlankOut(string cardId)
+        {
+            throw new NotImplementedException();
+        }
+
         public override string ToString()
         {
             return "SLE4442";
