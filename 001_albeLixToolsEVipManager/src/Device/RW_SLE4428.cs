@@ -133,7 +133,7 @@ namespace albeLix.Tools.EVipManager.Device
         public string GetCardId()
         {
             int icdev = getcardInfo();
-            StringBuilder sread = new StringBuilder();
+            StringBuilder sread = new StringBuilder(256);
             if (srd_4428(icdev, 32, 32, sread) != 0)
             {
                 dv_beep(icdev, 20);
@@ -169,7 +169,7 @@ namespace albeLix.Tools.EVipManager.Device
                                             ,0xff
                                             ,0xff
                                             };
-            if (cardid.IndexOf(Encoding.Default.GetString(ls_card_id)) >= 0 || cardid.IndexOf("ISSSOFT") == 0)
+            if (cardid.IndexOf(Encoding.Default.GetString(ls_card_id), StringComparison.Ordinal) >= 0 || cardid.IndexOf("ISSSOFT") == 0)
             {
                 //全F是空卡，不能读
                 cardid = "";
@@ -222,7 +222,7 @@ namespace albeLix.Tools.EVipManager.Device
 
         private bool of_check_icrw_pass(int icdev)
         {
-            StringBuilder sValue = new StringBuilder();
+            StringBuilder sValue = new StringBuilder(256);
             //检查卡标识，看是否是当前系统发放的卡，如果是老卡提示转卡
             if (srd_4428(icdev, 128, 7, sValue) != 0)
             {
@@ -261,9 +261,9 @@ namespace albeLix.Tools.EVipManager.Device
             }
 
             //密码校验
-            StringBuilder sPwd = new StringBuilder();
+            StringBuilder sPwd = new StringBuilder(256);
             sPwd.Append("3624");
-            StringBuilder slPwd = new StringBuilder();
+            StringBuilder slPwd = new StringBuilder(256);
             asc_hex(sPwd, slPwd, 2);
             byte[] ls_pass = Encoding.Default.GetBytes(slPwd.ToString());
             if (csc_4428(icdev, 2, ls_pass) != 0)
@@ -282,7 +282,7 @@ namespace albeLix.Tools.EVipManager.Device
         /// <returns></returns>
         private bool of_convert_icrw_pass(int icdev)
         {
-            StringBuilder sValue = new StringBuilder();
+            StringBuilder sValue = new StringBuilder(256);
 
             //检查卡是否能读
             if (srd_4428(icdev, 128, 7, sValue) != 0)
@@ -340,9 +340,9 @@ namespace albeLix.Tools.EVipManager.Device
             }
 
             //校验密码
-            StringBuilder sPwd = new StringBuilder();
+            StringBuilder sPwd = new StringBuilder(256);
             sPwd.Append("FFFF");
-            StringBuilder slPwd = new StringBuilder();
+            StringBuilder slPwd = new StringBuilder(256);
             asc_hex(sPwd, slPwd, 2);
             byte[] ls_pass = Encoding.Default.GetBytes(slPwd.ToString());
             if (csc_4428(icdev, 2, ls_pass) != 0)
@@ -404,7 +404,7 @@ namespace albeLix.Tools.EVipManager.Device
         public string GetCardPass()
         {
             int icdev = getcardInfo();
-            StringBuilder sread = new StringBuilder();
+            StringBuilder sread = new StringBuilder(256);
             if (srd_4428(icdev, 64, 32, sread) != 0)
             {
                 dv_beep(icdev, 20);
@@ -443,7 +443,7 @@ namespace albeLix.Tools.EVipManager.Device
         public void SetCardPass(string cardId, string password)
         {
             int icdev = getcardInfo();
-            StringBuilder sread = new StringBuilder();
+            StringBuilder sread = new StringBuilder(256);
             if (srd_4428(icdev, 32, 32, sread) != 0)
             {
                 dv_beep(icdev, 20);
@@ -509,7 +509,7 @@ namespace albeLix.Tools.EVipManager.Device
         public decimal GetCardAmt()
         {
             int icdev = getcardInfo();
-            StringBuilder sread = new StringBuilder();
+            StringBuilder sread = new StringBuilder(256);
             if (srd_4428((short)icdev, 96, 32, sread) != 0)
             {
                 dv_beep(icdev, 20);
@@ -570,7 +570,7 @@ namespace albeLix.Tools.EVipManager.Device
             }
 
             //收费上下机收费写卡校验是否隔卡充值
-            StringBuilder sread = new StringBuilder();
+            StringBuilder sread = new StringBuilder(256);
             if (srd_4428(icdev, 32, 32, sread) != 0)
             {
                 dv_beep(icdev, 20);
@@ -651,7 +651,7 @@ namespace albeLix.Tools.EVipManager.Device
                 {
                     throw new ApplicationException("上电失败!");
                 }
-                StringBuilder sValue = new StringBuilder();
+                StringBuilder sValue = new StringBuilder(256);
 
                 //校验
                 if (ls_agentId.Length == 0)
@@ -659,9 +659,9 @@ namespace albeLix.Tools.EVipManager.Device
                     ls_agentId = "FFFF";
                 }
                 ComFunc.WriteLog("RW_SLE4428 SetIcrwPass ls_agentid:***");
-                StringBuilder sPwd = new StringBuilder();
+                StringBuilder sPwd = new StringBuilder(256);
                 sPwd.Append(ls_agentId);
-                StringBuilder slPwd = new StringBuilder();
+                StringBuilder slPwd = new StringBuilder(256);
                 asc_hex(sPwd, slPwd, 2);
                 byte[] ls_pass = Encoding.Default.GetBytes(slPwd.ToString());
                 ComFunc.WriteLog("RW_SLE4428 SetIcrwPass password1:***");
@@ -729,7 +729,7 @@ namespace albeLix.Tools.EVipManager.Device
                 }
 
                 //收费上下机收费写卡校验是否隔卡充值
-                StringBuilder sread = new StringBuilder();
+                StringBuilder sread = new StringBuilder(256);
                 if (srd_4428(icdev, 32, 32, sread) != 0)
                 {
                     throw new ApplicationException("读卡号失败!不能写卡!");

@@ -104,7 +104,7 @@ namespace albeLix.Tools.EVipManager.Device
         {
             int icdev = this.getcardInfo();
 
-            StringBuilder read_data = new StringBuilder();
+            StringBuilder read_data = new StringBuilder(256);
             if (srd_4442(icdev, 32, 32, read_data) != 0)
             {
                 dv_beep(icdev, 20);
@@ -117,7 +117,7 @@ namespace albeLix.Tools.EVipManager.Device
             byte[] NoCardNumber = new byte[24] { 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff, 0xff };
 
 
-            if (readData.IndexOf(System.Text.Encoding.Default.GetString(NoCardNumber)) >= 0 || readData.IndexOf("ISSSOFT") == 0)
+            if (readData.IndexOf(System.Text.Encoding.Default.GetString(NoCardNumber), StringComparison.Ordinal) >= 0 || readData.IndexOf("ISSSOFT") == 0)
             {
                 readData = "";
             }
@@ -163,7 +163,7 @@ namespace albeLix.Tools.EVipManager.Device
         private bool of_check_icrw_pass(Int32 icdev)
         {
             //check card read password
-            StringBuilder r_data = new StringBuilder();
+            StringBuilder r_data = new StringBuilder(256);
             if (srd_4442(icdev, 128, 7, r_data) != 0)
             {
                 ic_exit(icdev);
@@ -196,9 +196,9 @@ namespace albeLix.Tools.EVipManager.Device
                 return false;
             }
 
-            StringBuilder asc = new StringBuilder();
+            StringBuilder asc = new StringBuilder(256);
             asc.Append("362438");
-            StringBuilder hex = new StringBuilder();
+            StringBuilder hex = new StringBuilder(256);
             asc_hex(asc, hex, 3);
             byte[] Password = Encoding.Default.GetBytes(hex.ToString());
             if (csc_4442(icdev, 3, Password) != 0)
@@ -232,7 +232,7 @@ namespace albeLix.Tools.EVipManager.Device
         {
             int icdev = this.getcardInfo();
 
-            StringBuilder readBuilder = new StringBuilder();
+            StringBuilder readBuilder = new StringBuilder(256);
             if (srd_4442(icdev, 64, 32, readBuilder) != 0)
             {
                 dv_beep(icdev, 20);
@@ -261,7 +261,7 @@ namespace albeLix.Tools.EVipManager.Device
             int icdev = this.getcardInfo();
             try
             {
-                StringBuilder sReadId = new StringBuilder();
+                StringBuilder sReadId = new StringBuilder(256);
                 if (srd_4442(icdev, 32, 32, sReadId) != 0)
                 {
                     dv_beep(icdev, 20);
@@ -310,7 +310,7 @@ namespace albeLix.Tools.EVipManager.Device
         {
             int icdev = this.getcardInfo();
 
-            StringBuilder r_data = new StringBuilder();
+            StringBuilder r_data = new StringBuilder(256);
             //读取
             if (srd_4442((short)icdev, 96, 32, r_data) != 0)
             {
@@ -366,7 +366,7 @@ namespace albeLix.Tools.EVipManager.Device
             }
 
             // check card id
-            StringBuilder sRead = new StringBuilder();
+            StringBuilder sRead = new StringBuilder(256);
             if (srd_4442(icdev, 32, 32, sRead) != 0)
             {
                 dv_beep(icdev, 20);
@@ -410,8 +410,8 @@ namespace albeLix.Tools.EVipManager.Device
         private bool of_convert_icrw_pass(Int32 icdev)
         {
             //check card read password
-            StringBuilder asc = new StringBuilder();
-            StringBuilder r_data = new StringBuilder();
+            StringBuilder asc = new StringBuilder(256);
+            StringBuilder r_data = new StringBuilder(256);
             if (srd_4442(icdev, 128, 7, r_data) != 0)
             {
                 dv_beep(icdev, 20);
@@ -469,7 +469,7 @@ namespace albeLix.Tools.EVipManager.Device
                 asc.Remove(0, asc.Length);
                 asc.Append("FFFFFF");
 
-                StringBuilder hex = new StringBuilder();
+                StringBuilder hex = new StringBuilder(256);
                 asc_hex(asc, hex, 3);
                 byte[] Password = Encoding.Default.GetBytes(hex.ToString());
                 if (csc_4442(icdev, 3, Password) != 0)
@@ -527,7 +527,7 @@ namespace albeLix.Tools.EVipManager.Device
                 int count = 0;
 
                 //check card read password
-                StringBuilder r_data = new StringBuilder();
+                StringBuilder r_data = new StringBuilder(256);
                 if (srd_4442(icdev, 32, 7, r_data) != 0)
                 {
                     throw (new ApplicationException("读卡数据失败!不能写卡!"));
@@ -564,9 +564,9 @@ namespace albeLix.Tools.EVipManager.Device
                     password = "FFFFFF";
                 }
 
-                StringBuilder sb = new StringBuilder();
+                StringBuilder sb = new StringBuilder(256);
                 sb.Append(password);
-                StringBuilder sb2 = new StringBuilder();
+                StringBuilder sb2 = new StringBuilder(256);
                 asc_hex(sb, sb2, 3);
                 byte[] byte2 = System.Text.Encoding.Default.GetBytes(sb2.ToString());
                 if (csc_4442(icdev, 3, byte2) != 0)
@@ -616,7 +616,7 @@ namespace albeLix.Tools.EVipManager.Device
                 throw (new ApplicationException("读写器参数不正确,请先设置读卡器的接口数据!"));
             }
 
-            StringBuilder r_data = new StringBuilder();
+            StringBuilder r_data = new StringBuilder(256);
             Int32 icdev = -1;
             icdev = auto_init(this._PortNum, _BaudRate);//9600
             try
