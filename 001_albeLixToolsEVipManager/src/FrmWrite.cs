@@ -374,7 +374,7 @@ namespace albeLix.Tools.EVipManager
         /// </summary>
         private void SetTipText(string text)
         {
-            if (this.lbTipText.InvokeRequired)
+            if (this.InvokeRequired)
             {
                 SetControlTextDelegate delegateSetText = new SetControlTextDelegate(SetTipText);
                 this.Invoke(delegateSetText, new object[] { text });
@@ -408,7 +408,7 @@ namespace albeLix.Tools.EVipManager
 
         private void SetControlVisible(bool value)
         {
-            if (this.pnShowTip.InvokeRequired)
+            if (this.InvokeRequired)
             {
                 SetControlVisibleDelegate delegateSetVisible = new SetControlVisibleDelegate(SetControlVisible);
                 this.Invoke(delegateSetVisible, new object[] { value });

@@ -97,7 +97,7 @@ create table t_rm_vip_info (
 
 insert into t_sys_system (sys_var_id, sys_var_name, sys_var_value) values
   ('DataBase_Version', '数据库版本', 'BK.20231201.01'),
-  ('pos_save_card_type', '储值卡类型', ''),
+  ('pos_save_card_type', '会员卡类型', 'IC卡'),
   ('pos_save_ictype', 'IC卡类型', 'NONE'),
   ('pos_save_Read_type', '读卡器类型', 'NONE'),
   ('pos_save_Read_s', '读卡器波特率', '9600'),

@@ -7,10 +7,6 @@ namespace albeLix.Tools.EVipManager.MOD
     /// </summary>
     public class t_rm_vip_info
     {
-        public t_rm_vip_info()
-        {
-            IsChoose = "0";
-        }
 
         public string card_id { get; set; }
 
@@ -177,10 +173,16 @@ namespace albeLix.Tools.EVipManager.MOD
         public string referrer_id { get; set; }
 
         public string comflag { get; set; }
+        private string isChoose = "0";
+
         /// <summary>
-        /// 列表中是否选中："1"选中，"0"未选
+        /// 列表中是否选中："1"选中，"0"未选；勾选框送回的true/false也记为"1"/"0"
         /// </summary>
-        public string IsChoose { get; set; }
+        public object IsChoose
+        {
+            get { return isChoose; }
+            set { isChoose = value is bool ? ((bool)value ? "1" : "0") : Convert.ToString(value); }
+        }
 
         /// <summary>
         /// 卡状态文字
