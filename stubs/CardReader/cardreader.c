@@ -242,6 +242,14 @@ static int psc_check(unsigned char *psc, int *err, int max, int len, const unsig
     return -1;
 }
 
+static int psc_write(unsigned char *psc, int size, int ok, int len, const unsigned char *given)
+{
+    if (!ok || len != size)
+        return -1;
+    memcpy(psc, given, size);
+    return save();
+}
+
 int srd_4442(int icdev, short offset, short len, char *buf) { return mem_read(card.s42, 256, offset, len, buf); }
 int swr_4442(int icdev, int offset, int len, const unsigned char *data) { return mem_write(card.s42, 256, s42ok, offset, len, data); }
 int rsct_4442(int icdev, int *counter) { *counter = card.s42err; return 0; }
@@ -249,13 +257,7 @@ short csc_4442(int icdev, int len, const unsigned char *psc)
 {
     return len == 3 ? psc_check(card.s42psc, &card.s42err, 3, 3, psc, &s42ok) : -1;
 }
-int wsc_4442(int icdev, int len, const unsigned char *psc)
-{
-    if (!s42ok || len != 3)
-        return -1;
-    memcpy(card.s42psc, psc, 3);
-    return save();
-}
+int wsc_4442(int icdev, int len, const unsigned char *psc) { return psc_write(card.s42psc, 3, s42ok, len, psc); }
 
 int srd_4428(int icdev, short offset, short len, char *buf) { return mem_read(card.s28, 1024, offset, len, buf); }
 int swr_4428(int icdev, int offset, int len, const unsigned char *data) { return mem_write(card.s28, 1024, s28ok, offset, len, data); }
@@ -264,10 +266,4 @@ short csc_4428(int icdev, int len, const unsigned char *psc)
 {
     return len == 2 ? psc_check(card.s28psc, &card.s28err, 8, 2, psc, &s28ok) : -1;
 }
-int wsc_4428(int icdev, int len, const unsigned char *psc)
-{
-    if (!s28ok || len != 2)
-        return -1;
-    memcpy(card.s28psc, psc, 2);
-    return save();
-}
+int wsc_4428(int icdev, int len, const unsigned char *psc) { return psc_write(card.s28psc, 2, s28ok, len, psc); }

@@ -1,6 +1,7 @@
 // Part of the stand-in for the store's web service: turns the T-SQL that the program sends into SQLite.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -123,25 +124,44 @@ namespace DataService
                     m = m.NextMatch();
                 if (!m.Success)
                     return sql;
-                var args = new List<string>();
-                int depth = 0, from = m.Index + m.Length, i = from;
-                for (; i < sql.Length; i++)
-                {
-                    if (mask[i]) continue;
-                    char c = sql[i];
-                    if (c == '(') depth++;
-                    else if (c == ')' && depth-- == 0) break;
-                    else if (c == ',' && depth == 0)
-                    {
-                        args.Add(sql.Substring(from, i - from).Trim());
-                        from = i + 1;
-                    }
-                }
-                args.Add(sql.Substring(from, i - from).Trim());
-                string repl = build(args.ToArray());
-                sql = sql.Substring(0, m.Index) + repl + sql.Substring(i + 1);
+                int end;
+                var args = Items(sql, mask, m.Index + m.Length, false, out end).Select(a => sql.Substring(a[0], a[1] - a[0]).Trim());
+                sql = sql.Substring(0, m.Index) + build(args.ToArray()) + sql.Substring(end + 1);
                 start = m.Index;
             }
+        }
+
+        /// <summary>
+        /// Spans [start, end) of the items from position from on, split at top-level commas, up to the
+        /// closing parenthesis (end is its index) or, with atFrom, the select list's top-level from.
+        /// </summary>
+        private static List<int[]> Items(string sql, bool[] mask, int from, bool atFrom, out int end)
+        {
+            var items = new List<int[]>();
+            int depth = 0, i = from;
+            for (; i < sql.Length; i++)
+            {
+                if (mask[i]) continue;
+                char c = sql[i];
+                if (c == '(') depth++;
+                else if (c == ')' && depth-- == 0) break;
+                else if (depth == 0 && c == ',')
+                {
+                    items.Add(new[] { from, i });
+                    from = i + 1;
+                }
+                else if (atFrom && depth == 0 && FromAt(sql, i))
+                    break;
+            }
+            items.Add(new[] { from, i });
+            end = i;
+            return items;
+        }
+
+        private static bool FromAt(string sql, int i)
+        {
+            bool Word(int k) => k >= 0 && k < sql.Length && (char.IsLetterOrDigit(sql[k]) || sql[k] == '_');
+            return string.Compare(sql, i, "from", 0, 4, StringComparison.OrdinalIgnoreCase) == 0 && !Word(i - 1) && !Word(i + 4);
         }
 
         private static string Convert(string[] a)
@@ -171,23 +191,8 @@ namespace DataService
             {
                 var sel = selects[s];
                 if (mask[sel.Index]) continue;
-                var items = new List<int[]>();
-                int depth = 0, from = sel.Index + sel.Length, i = from;
-                for (; i < sql.Length; i++)
-                {
-                    if (mask[i]) continue;
-                    char c = sql[i];
-                    if (c == '(') depth++;
-                    else if (c == ')' && depth-- == 0) break;
-                    else if (depth == 0 && c == ',')
-                    {
-                        items.Add(new[] { from, i });
-                        from = i + 1;
-                    }
-                    else if (depth == 0 && Regex.IsMatch(sql.Substring(i), @"^from\b", Opt) && (i == 0 || !char.IsLetterOrDigit(sql[i - 1]) && sql[i - 1] != '_'))
-                        break;
-                }
-                items.Add(new[] { from, i });
+                int end;
+                var items = Items(sql, mask, sel.Index + sel.Length, true, out end);
                 for (int k = items.Count - 1; k >= 0; k--)
                 {
                     string item = sql.Substring(items[k][0], items[k][1] - items[k][0]);

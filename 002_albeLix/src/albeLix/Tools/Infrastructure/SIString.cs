@@ -1,4 +1,5 @@
 using System;
+using CaldeTro;
 
 namespace albeLix.Tools.Infrastructure
 {
@@ -9,7 +10,7 @@ namespace albeLix.Tools.Infrastructure
     {
         public static string TryStr(this object value)
         {
-            return value == null || value == DBNull.Value ? "" : value.ToString();
+            return utility.CStr(value);
         }
 
         public static int TryInt(object value)
