@@ -13,6 +13,7 @@ using Xunit;
 
 namespace albeLix.Tests
 {
+    [Collection("service")]
     public class InfrastructureTests
     {
         private static string NewDir()
@@ -43,7 +44,8 @@ namespace albeLix.Tests
         [Fact]
         public void UnZip_ExtractsFilesAndFolders()
         {
-            var target = NewDir();
+            var target = Path.GetFileName(NewDir());
+            Directory.CreateDirectory(target);
             UnZipClass.UnZip(MakeZip("a.txt", "sub/", "sub/b.txt"), target);
             Assert.Equal("data:a.txt", File.ReadAllText(Path.Combine(target, "a.txt")));
             Assert.Equal("data:sub/b.txt", File.ReadAllText(Path.Combine(target, "sub", "b.txt")));

@@ -22,6 +22,7 @@ namespace albeLix.Tools.Infrastructure
             // created.
             if (!Directory.Exists(TargetDirectory))//判断目标目录是否存在，不存在则抛出异常
                 throw new FileNotFoundException("指定的目录: " + TargetDirectory + " 不存在!");
+            TargetDirectory = Path.GetFullPath(TargetDirectory);
 
             if (!TargetDirectory.EndsWith("\\"))//结尾是否是\\字符串
                 TargetDirectory += "\\";
