@@ -402,7 +402,7 @@ namespace albeLix.Tools.EVipManager
         {
             // 参数类型和参数 返回结果  
             string strSQL = string.Format("select top 1 sys_var_value from t_sys_system where sys_var_id='{0}' ", SqlText(sysVarId));
-            return DbHelper.Instance.GetSingle(strSQL).TryStr();
+            return (DbHelper.Instance.GetSingle(strSQL) ?? defaultStr).TryStr();
         }
 
         /// <summary>

@@ -507,8 +507,7 @@ namespace albeLix.Tools.EVipManager
         {
             if (e.KeyCode == Keys.Escape)
             {
-                // The box shows only an OK button, so closing it leads to the form being closed.
-                if (MessageBox.Show("确认关闭当前窗口吗？", AppInfo.AppName) == DialogResult.OK)
+                if (MessageBox.Show("确认关闭当前窗口吗？", AppInfo.AppName, MessageBoxButtons.OKCancel) == DialogResult.OK)
                 {
                     this.Close();
                 }

@@ -64,7 +64,12 @@ namespace albeLix.Tools.EVipManager
             }
             if (OldMemberModel != null)
             {
-                _vipInfoBll.UpdateMemberState(OldMemberModel.card_id);
+                string stateErr = _vipInfoBll.UpdateMemberState(OldMemberModel.card_id);
+                if (stateErr != "")
+                {
+                    MessageBox.Show(stateErr, AppInfo.AppName);
+                    return;
+                }
             }
             DateTime now = DateTime.Now;
             var model = new t_rm_vip_info

@@ -498,7 +498,7 @@ namespace albeLix.Tools.EVipManager
             {
                 return false;
             }
-            if (!string.IsNullOrEmpty(cardNoOld.Trim()) && MessageBox.Show(win, "当前卡已被使用，卡号是：" + cardNo.Trim() + "，是否覆盖当前信息？", AppInfo.AppName, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == System.Windows.Forms.DialogResult.No)
+            if (!string.IsNullOrEmpty(cardNoOld.Trim()) && MessageBox.Show(win, "当前卡已被使用，卡号是：" + cardNoOld.Trim() + "，是否覆盖当前信息？", AppInfo.AppName, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == System.Windows.Forms.DialogResult.No)
             {
                 errMsg = "当前卡已被使用,不覆盖当前信息";
                 return false;
@@ -720,6 +720,7 @@ namespace albeLix.Tools.EVipManager
         {
             int n1 = e.ColumnIndex;
             List<t_rm_vip_info> dmyorder = this.dgvVipInfo.DataSource as List<t_rm_vip_info>;
+            if (dmyorder == null) return;
             string colname = this.dgvVipInfo.Columns[n1].Name;
             // SortOrder_ flips on every header click, including columns that are not handled
             // below. So the direction alternates across all columns, not per column.
@@ -791,7 +792,7 @@ namespace albeLix.Tools.EVipManager
 
         void ShowChangetips()
         {
-            this.labsumtip.Text = GetChangetips();
+            SetLableText("labsumtip", GetChangetips());
         }
 
         string GetChangetips()

@@ -79,7 +79,7 @@ namespace albeLix.Tools.Main
                 try
                 {
                   string _version =  SIString.TryStr(new DbHelper(txtServerURL.Text.Trim()).GetSingle("SELECT sys_var_value FROM dbo.t_sys_system WHERE sys_var_id = 'DataBase_Version'"));
-                  if (_version!="" && _version.Length>=8)
+                  if (_version!="" && _version.Length>=11)
                   {
                       // Takes the 8 characters after the first 3, e.g. "ABC12345678XYZ" gives
                       // "12345678", which is then compared as a number.
@@ -282,6 +282,8 @@ namespace albeLix.Tools.Main
             // edition.
             string version = Gfunc.GetConfigValue("Version", "sa");
             string comboSave = Gfunc.GetConfigValue("ConfigSave", "0");
+            // An edition that the list doesn't hold is shown as the bakery edition.
+            if (cmbVersion.Items.IndexOf(version) < 0) version = "";
 
             txtServerIP.Text = _ip;
             txtServerPort.Text = _port;

@@ -60,6 +60,7 @@ namespace albeLix.Tests
             Assert.StartsWith("调用连接失败！", msg);
             FrmDecrypt.DecryptResidual("http://127.0.0.1:1", cipher, out msg);
             Assert.StartsWith("解密异常：", msg);
+            Assert.Single(System.Net.ServicePointManager.ServerCertificateValidationCallback.GetInvocationList());
         }
 
         [Fact]

@@ -44,6 +44,36 @@ namespace albeLix.Tests
         }
 
         [Fact]
+        public void VersionSetup_LoadsAnEditionTheListLacks()
+        {
+            string saved = Gfunc.GetConfigValue("Version", "");
+            try
+            {
+                Gfunc.SaveConfigValue("Version", "思迅eShop服装管理系统5");
+                using (var frm = new FrmVersionSetup())
+                {
+                    Call(frm, "FrmVersionSetup_Load", null, EventArgs.Empty);
+                    Assert.Equal(0, Field<ComboBox>(frm, "cmbVersion").SelectedIndex);
+                }
+            }
+            finally
+            {
+                Gfunc.SaveConfigValue("Version", saved);
+            }
+        }
+
+        [Fact]
+        public void Write_DateHeaderClickBeforeAnyList()
+        {
+            using (var frm = new FrmWrite())
+            {
+                var grid = Field<DataGridView>(frm, "dgvVipInfo");
+                Call(frm, "dgvVipInfo_ColumnHeaderMouseClick", grid, new DataGridViewCellMouseEventArgs(grid.Columns["vip_start_date"].Index, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+                Assert.Null(grid.DataSource);
+            }
+        }
+
+        [Fact]
         public void CardSetup_SavesAndReloadsReaderSettings()
         {
             try

@@ -78,6 +78,8 @@ namespace albeLix.Tests
             Assert.Equal(new DateTime(1900, 1, 1), utility.GetValidateData(TypeCode.DateTime, " ", DateTime.Today));
             Assert.Equal(DateTime.Today, utility.GetValidateData(TypeCode.DateTime, "not a date", DateTime.Today));
             Assert.Equal("True", utility.GetValidateData(TypeCode.Boolean, true, null));
+            Assert.Equal('A', utility.GetValidateData(TypeCode.Char, 65, null));
+            Assert.Equal('5', utility.GetValidateData(TypeCode.Char, '5', null));
         }
 
         private static int FreePort()

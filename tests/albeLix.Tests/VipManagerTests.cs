@@ -48,6 +48,9 @@ namespace albeLix.Tests
             Assert.Equal(10.5m, Convert.ToDecimal(pay["pay_amount"]));
             Assert.Equal("M1001", pay["card_no"]);
 
+            Assert.False(bll.SaveMoney(model, 20m, 20m, "RMB", 0m, out err, out flow1, 2, 4m));
+            Assert.Equal(Gfunc.EncryptMoney("160.5"), DbHelper.Instance.GetSingle("select residual_amt from t_rm_vip_info where card_id = 'M1001'"));
+
             Sql("update t_rm_vip_info set residual_amt = 'bad' where card_id = 'M1001'");
             Assert.Throws<Exception>(() => bll.SaveMoney(model, 1m, 1m, "RMB", 0m, out err, out flow1, 1, 0));
         }
@@ -132,13 +135,23 @@ namespace albeLix.Tests
         [Fact]
         public void AddVipInfo_ThenUpdateMemberStateVoidsIt()
         {
-            var model = new t_rm_vip_info { card_id = "N4001", card_no = "N4001", card_type = "01", vip_name = "新会员", residual_amt = Gfunc.EncryptMoney("8"), card_status = "0", use_num = 3, oper_date = DateTime.Now, birthday = new DateTime(1990, 2, 3) };
+            var model = new t_rm_vip_info { card_id = "N4001", card_no = "N4001", card_type = "01", vip_name = "新会员", residual_amt = Gfunc.EncryptMoney("8"), card_status = "0", use_num = 3, oper_date = DateTime.Now, birthday = new DateTime(1990, 2, 3), referrer_id = "R9" };
             Assert.Equal("", bll.AddVipInfo(model));
             Assert.NotEqual("", bll.AddVipInfo(model));
             var found = bll.GetVipInfoByCardNo("N4001");
             Assert.Equal("新会员", found.vip_name);
             Assert.Equal(new DateTime(1990, 2, 3), found.birthday);
-            bll.UpdateMemberState("N4001");
+            Assert.Equal("R9", DbHelper.Instance.GetSingle("select referrer_id from t_rm_vip_info where card_id = 'N4001'"));
+            Gfunc.SaveConfigValue("ServerUrl", "http://127.0.0.1:1/");
+            try
+            {
+                Assert.NotEqual("", bll.UpdateMemberState("N4001"));
+            }
+            finally
+            {
+                Gfunc.SaveConfigValue("ServerUrl", fx.Url);
+            }
+            Assert.Equal("", bll.UpdateMemberState("N4001"));
             Assert.Null(bll.GetVipInfoByCardNo("N4001"));
             Assert.Equal("3", DbHelper.Instance.GetSingle("select card_status from t_rm_vip_info where card_id = 'N4001_zf'"));
         }
@@ -176,6 +189,7 @@ namespace albeLix.Tests
                 Sql("update t_sys_system set sys_var_value = '9x' where sys_var_id = 'pos_save_Read_s'");
                 Assert.False(ComFunc.CheckICParm(ref ic, ref rd, ref baud, ref com, ref msg));
                 Assert.StartsWith("IC卡波特率须为整数", msg);
+                Assert.Equal("NONE", ComFunc.GetSysParm("no_such_parm", "NONE"));
             }
             finally
             {

@@ -751,7 +751,7 @@ namespace albeLix.Tools.EVipManager.BLL
                                                                                 new SqlParameter("@oper_type", "4"),
                                                                                 new SqlParameter("@oper_id", AppInfo.OperId),
                                                                                 new SqlParameter("@oper_date", flowDate),
-                                                                                new SqlParameter("@memo", model.memo),
+                                                                                new SqlParameter("@memo", (object)model.memo ?? DBNull.Value),
                                                                                 new SqlParameter("@real_amt", realAmt)
                                                                                 ))); 
 
@@ -793,17 +793,17 @@ namespace albeLix.Tools.EVipManager.BLL
                 new SqlParameter("@login_branch_no",AppInfo.BranchNo)
             };
        
-            // The rebate procedure runs only after the three queued statements succeed. If it
-            // fails, false is returned even though the top-up rows were already written.
+            // The rebate procedure runs in the same batch as the three queued statements, so a
+            // failure writes none of them.
             try
             {
-                DbHelper.Instance.ExecuteSql(sqlList);
                 //储值送倍数积分
                 if (!("1".Equals(sendCnt)) && sendCnt > 1)
                 {
                     strSql = @" exec  pr_vip_save_rebate_set @voucher_no,@card_id,@send_cnt,@send_amt,@oper_id,@login_branch_no";
-                    DbHelper.Instance.ExecuteSql(strSql, paras);
+                    sqlList.Add(new SqlScript(strSql, ScriptParameter.AsScriptParameter(paras)));
                 }
+                DbHelper.Instance.ExecuteSql(sqlList);
 
                 return true;
             }
@@ -1090,8 +1090,9 @@ namespace albeLix.Tools.EVipManager.BLL
                 string strSql = "update t_rm_vip_info set card_status='3',card_id=card_id+'_zf' where card_id=@card_id";
                 DbHelper.Instance.ExecuteSql(strSql, new SqlParameter[] { new SqlParameter("@card_id", cardId ?? string.Empty) });
             }
-            catch
+            catch (Exception ex)
             {
+                return ex.Message;
             }
             return "";
         }
@@ -1746,6 +1747,18 @@ namespace albeLix.Tools.EVipManager.BLL
             {
                 parameters[69].Value = model.com_flag;
             }
+            parameters[70].Value = (object)model.modify_oper ?? DBNull.Value;
+            parameters[71].Value = (object)model.hz_pfwt ?? DBNull.Value;
+            parameters[72].Value = (object)model.hz_date ?? DBNull.Value;
+            parameters[73].Value = (object)model.hz_memo ?? DBNull.Value;
+            parameters[74].Value = (object)model.hz_zz ?? DBNull.Value;
+            parameters[75].Value = (object)model.hz_qgyy ?? DBNull.Value;
+            parameters[76].Value = (object)model.hz_pffn ?? DBNull.Value;
+            parameters[77].Value = (object)model.hz_gzsx ?? DBNull.Value;
+            parameters[78].Value = (object)model.vip_zjm ?? DBNull.Value;
+            parameters[79].Value = (object)model.sale_id ?? DBNull.Value;
+            parameters[80].Value = (object)model.vip_creditamt ?? DBNull.Value;
+            parameters[81].Value = (object)model.referrer_id ?? DBNull.Value;
 
             return parameters;
         }

@@ -114,7 +114,7 @@ namespace albeLix.Tools.EVipManager.Device
         /// <param name="le"></param>
         /// <returns></returns>
         [DllImport("Mwic_32.dll", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true, CallingConvention = CallingConvention.StdCall)]
-        public static extern Int16 asc_hex(StringBuilder asc, StringBuilder hex, long le);
+        public static extern Int16 asc_hex(StringBuilder asc, StringBuilder hex, int le);
 
 
         /// <summary>

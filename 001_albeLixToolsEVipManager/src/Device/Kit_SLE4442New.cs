@@ -122,12 +122,8 @@ namespace albeLix.Tools.EVipManager.Device
         public static extern int ic_exit(int icdev);
 
 
-        /// <summary>
-        /// A C# long is 64 bits, while the other declarations pass baud, icdev and le as int, so
-        /// ic_init, hex_asc and auto_pull push a wider argument than their neighbours.
-        /// </summary>
         [DllImport("mwic_32.dll")]
-        private static extern int ic_init(int port, long baud);
+        private static extern int ic_init(int port, int baud);
 
 
         [DllImport("mwic_32.dll")]
@@ -135,11 +131,11 @@ namespace albeLix.Tools.EVipManager.Device
 
 
         [DllImport("mwic_32.dll")]
-        private static extern int hex_asc(string hex, StringBuilder asc, long le);
+        private static extern int hex_asc(string hex, StringBuilder asc, int le);
 
 
         [DllImport("mwic_32.dll")]
-        private static extern int auto_pull(long icdev);
+        private static extern int auto_pull(int icdev);
 
 
         [DllImport("mwic_32.dll")]

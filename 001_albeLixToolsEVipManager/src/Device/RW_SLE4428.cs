@@ -41,7 +41,7 @@ namespace albeLix.Tools.EVipManager.Device
         public extern static short csc_4428(int icdev, int len, [MarshalAs(UnmanagedType.LPArray)] byte[] p_string);
 
         [DllImport("MWIC_32.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
-        public extern static short asc_hex(StringBuilder asc, StringBuilder hex, long le);
+        public extern static short asc_hex(StringBuilder asc, StringBuilder hex, int le);
 
         [DllImport("MWIC_32.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         public extern static int rsct_4428(int icdev, out int counter);
@@ -372,7 +372,6 @@ namespace albeLix.Tools.EVipManager.Device
                 ic_exit(icdev);
                 throw new ApplicationException("写卡失败!");
             }
-            ic_exit(icdev);
             return true;
 
         }
@@ -551,7 +550,7 @@ namespace albeLix.Tools.EVipManager.Device
         {
             decimal decmount = amount;
             string ls_card_id = cardId;
-            string ls_agentId = Encoding.Default.GetString(_DevRwPass);
+            string ls_agentId = Encoding.Default.GetString(_DevRwPass ?? new byte[0]);
 
             if (_PortNum < 0)
             {
@@ -566,7 +565,7 @@ namespace albeLix.Tools.EVipManager.Device
             if (!of_check_icrw_pass(icdev))
             {
                 ic_exit(icdev);
-                return;
+                throw new ApplicationException(icdev.ToString() + ",初始读写器失败!");
             }
 
             //收费上下机收费写卡校验是否隔卡充值
@@ -614,7 +613,7 @@ namespace albeLix.Tools.EVipManager.Device
             {
                 dv_beep(icdev, 20);
                 ic_exit(icdev);
-                return;
+                throw new ApplicationException("写卡余额失败!");
             }
 
             ic_exit(icdev);
@@ -630,7 +629,7 @@ namespace albeLix.Tools.EVipManager.Device
 
         public bool SetIcrwPass()
         {
-            string ls_agentId = Encoding.Default.GetString (_DevRwPass);
+            string ls_agentId = Encoding.Default.GetString (_DevRwPass ?? new byte[0]);
             if (_PortNum < 0)
             {
                 throw new ApplicationException("读写器参数不正确,请先设置读卡器的接口数据!");

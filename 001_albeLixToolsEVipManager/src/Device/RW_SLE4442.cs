@@ -41,7 +41,7 @@ namespace albeLix.Tools.EVipManager.Device
             [MarshalAs(UnmanagedType.LPArray)]  byte[] p_string);
         [DllImport("Mwic_32.dll", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true,
             CallingConvention = CallingConvention.StdCall)]
-        public static extern short asc_hex(StringBuilder asc, StringBuilder hex, long le);
+        public static extern short asc_hex(StringBuilder asc, StringBuilder hex, int le);
         [DllImport("Mwic_32.dll", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true,
             CallingConvention = CallingConvention.StdCall)]
         public static extern int rsct_4442(int icdev, out int counter);
@@ -345,7 +345,7 @@ namespace albeLix.Tools.EVipManager.Device
             thisAmount = amount;
             _Cardid = cardId;
 
-            string password = System.Text.Encoding.Default.GetString(this._DevRwPass);
+            string password = System.Text.Encoding.Default.GetString(this._DevRwPass ?? new byte[0]);
             if (this._PortNum < 0)
             {
                 throw (new ApplicationException("读写器参数不正确,请先设置读卡器的接口数据!"));
@@ -362,7 +362,7 @@ namespace albeLix.Tools.EVipManager.Device
             if (!of_check_icrw_pass(icdev))
             {
                 ic_exit(icdev);
-                return;
+                throw (new ApplicationException(icdev.ToString() + ",初始读写器失败!"));
             }
 
             // check card id
@@ -401,7 +401,7 @@ namespace albeLix.Tools.EVipManager.Device
             {
                 dv_beep(icdev, 20);
                 ic_exit(icdev);
-                return;
+                throw (new ApplicationException("写卡余额失败!"));
             }
             //结束操作
             ic_exit(icdev);
@@ -498,7 +498,6 @@ namespace albeLix.Tools.EVipManager.Device
                     throw (new ApplicationException("写卡失败!"));
                 }
 
-                ic_exit(icdev);
                 return true;
             }
         }
@@ -508,7 +507,7 @@ namespace albeLix.Tools.EVipManager.Device
         /// <returns>是否成功</returns>
         public bool SetIcrwPass()
         {
-            string password = System.Text.Encoding.Default.GetString(this._DevRwPass);
+            string password = System.Text.Encoding.Default.GetString(this._DevRwPass ?? new byte[0]);
             if (this._PortNum < 0)
             {
                 throw (new ApplicationException("读写器参数不正确,请先设置读卡器的接口数据!"));

@@ -80,7 +80,7 @@ namespace albeLix.Tools.EVipManager.Device
         /// <param name="devRwPass"></param>
         public void Init(string port, int baudrate, string devRwPass)
         {
-            Int16 ret = 0;
+            Int16 ret = -1;
             try
             {
                 // An empty port or "NONE" means no reader is configured. The catch block below
@@ -106,18 +106,17 @@ namespace albeLix.Tools.EVipManager.Device
                 if (iPort < 0) iPort = 0;
                 // Init opens the port only to prove the reader answers. The finally block closes
                 // it again, and each later operation reopens it through PrepareRwCard.
-                ret = lf_init(iPort, _BaudRate);
+                ret = lf_init(iPort, baudrate);
                 if (ret < 0)
                 {
                     lf_exit(ret);
                     Thread.Sleep(100);
                     throw new ApplicationException("初始化读卡器接口失败!");
                 }
-                // From here on, _PortNum holds the zero-based index rather than the COM number.
-                // PrepareRwCard subtracts 1 again and clamps the result to 0.
+                // From here on, _PortNum holds the zero-based index rather than the COM number,
+                // and PrepareRwCard opens that index.
                 _PortNum = iPort;
-                // The handshake above always used 115200. The caller's baud rate is stored only
-                // after that handshake succeeds.
+                // The caller's baud rate is stored only after the handshake at that rate succeeds.
                 _BaudRate = baudrate;
                 _DevRwPass = new byte[6] {0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF};
                 if (!string.IsNullOrEmpty(devRwPass))
@@ -176,7 +175,7 @@ namespace albeLix.Tools.EVipManager.Device
             {
                 throw new ApplicationException("读写器参数未初始!");
             }
-            Int16 iPort = Convert.ToInt16(_PortNum - 1);
+            Int16 iPort = Convert.ToInt16(_PortNum);
             if (iPort < 0) iPort = 0;
             _hDev = lf_init(iPort, _BaudRate);
             if (_hDev < 0)
@@ -640,11 +639,11 @@ namespace albeLix.Tools.EVipManager.Device
                     throw new ApplicationException("还原出厂读写密码失败!");
                 }
                 buffS = new byte[16];
-                // The card-number, balance and password blocks are zeroed. The return codes of
-                // these writes are not checked.
-                lf_write(_hDev, 8, buffS);
-                lf_write(_hDev, 9, buffS);
-                lf_write(_hDev, 10, buffS);
+                // The card-number, balance and password blocks are zeroed.
+                if (lf_write(_hDev, 8, buffS) != 0 || lf_write(_hDev, 9, buffS) != 0 || lf_write(_hDev, 10, buffS) != 0)
+                {
+                    throw new ApplicationException("清卡失败!");
+                }
                 lf_beep(_hDev, 10);
             }
             catch (Exception vError)

@@ -212,7 +212,7 @@ namespace albeLix.Tools.EVipManager.Device
 
         public void CheckNewM1Pass()
         {
-            if (_OldDevRwPass.Equals(_DevRwPass)) _bWritePass = false ;
+            if (Equals(_OldDevRwPass, _DevRwPass)) _bWritePass = false ;
             
             UInt32 Snr = 0;
             if (_PortNum < 0) throw new ApplicationException("读写器参数未初始!");
@@ -531,9 +531,8 @@ namespace albeLix.Tools.EVipManager.Device
                 if (rf_changeb3(_hDev, 2, _KeyPassNull, 0, 0, 0, 1, 0, _DevRwPass) != 0)
                     throw new ApplicationException("还原出厂读写密码失败!");
                 buffer = new byte[16];
-                rf_write(_hDev, 8, buffer);
-                rf_write(_hDev, 9, buffer);
-                rf_write(_hDev, 10, buffer);
+                if (rf_write(_hDev, 8, buffer) != 0 || rf_write(_hDev, 9, buffer) != 0 || rf_write(_hDev, 10, buffer) != 0)
+                    throw new ApplicationException("清卡失败!");
                 rf_beep(_hDev, 10);
             }
             catch (Exception ex)

@@ -579,9 +579,10 @@ namespace albeLix.Tools.EVipManager.Device
 
                 //清空卡内容设置为默认（只清卡号，余额，密码，其他卡内容图片都不清空）
                 ReadBuf = new byte[16];
-                YLE280_WriteBlock((byte)(8), ReadBuf, _LoadMode);
-                YLE280_WriteBlock((byte)(9), ReadBuf, _LoadMode);
-                YLE280_WriteBlock((byte)(10), ReadBuf, _LoadMode);
+                if (YLE280_WriteBlock((byte)(8), ReadBuf, _LoadMode) != 0 || YLE280_WriteBlock((byte)(9), ReadBuf, _LoadMode) != 0 || YLE280_WriteBlock((byte)(10), ReadBuf, _LoadMode) != 0)
+                {
+                    throw new ApplicationException("清卡失败!");
+                }
 
                 Beep(10);
                 return;

@@ -53,12 +53,13 @@ namespace CaldeTro
                     {
                         if (ptTypeCode == Type.GetTypeCode(objValue.GetType()))
                         {
-                            objRtn = objValue;
+                            return objValue;
                         }
                         strTrimed = Trim(strValue);
                         if (strTrimed == "")
                             objRtn = Convert.ChangeType(0, ptTypeCode);
-                        objRtn = Convert.ChangeType(Decimal.Parse(strValue, System.Globalization.NumberStyles.Any), ptTypeCode);
+                        decimal decValue = Decimal.Parse(strValue, System.Globalization.NumberStyles.Any);
+                        objRtn = Convert.ChangeType(ptTypeCode == TypeCode.Char ? (object)Convert.ToInt32(decValue) : decValue, ptTypeCode);
                     }
                     catch
                     {

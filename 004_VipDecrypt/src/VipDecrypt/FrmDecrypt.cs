@@ -61,6 +61,12 @@ namespace VipDecrypt
             InitData();
             btnStop.Visible = true;
             this.ctlPrg.Style = ProgressBarStyle.Continuous;
+            baseUrl = txtvipshopurl.Text.Trim().TrimEnd('/');
+            if (source.IsCancellationRequested)
+            {
+                source = new CancellationTokenSource();
+                token = source.Token;
+            }
             Task.Factory.StartNew(() =>
             {
                 // Restarts the elapsed-time base on the worker thread before the timer is
@@ -95,13 +101,15 @@ namespace VipDecrypt
 
             }).ContinueWith((task) =>
             {
+                // Rethrows a failed query, so the last step reports it.
+                task.Wait();
                 int recordCount;
-                if (dgvAll.RowCount <= 0)
+                if (dtAll == null || dtAll.Rows.Count <= 0)
                 {
                     finish = true;
                     return;
                 }
-                for (int i = 0; i < dgvAll.Rows.Count; i++)
+                for (int i = 0; i < dtAll.Rows.Count; i++)
                 {
                     // Cancelling swaps in a fresh CancellationTokenSource so the next scan does
                     // not start out already cancelled.
@@ -112,19 +120,22 @@ namespace VipDecrypt
                         finish = true;
                         return;
                     }
-                    recordCount = dgvAll.Rows.Count;
-                    DataRow row = (dgvAll.Rows[i].DataBoundItem as DataRowView).Row;
+                    recordCount = dtAll.Rows.Count;
+                    DataRow row = dtAll.Rows[i];
                     // Only rows whose state is still empty are decrypted. The query returns an
                     // empty state for every card, so one scan touches each row once.
                     if (row["state"].ToString() == "")
                     {
                         string msg = "";
-                        baseUrl = txtvipshopurl.Text.Trim().TrimEnd('/');
                         DecryptResidual(baseUrl, row["residual_amt"].ToString(), out msg);
-                        row["state"] = msg;
-                        // Each row's result is committed straight away, so the DataTable holds no
-                        // pending changes for later filters and edits.
-                        row.Table.AcceptChanges();
+                        // The grid is bound to this table, so the row changes on the UI thread.
+                        this.Invoke(new MethodInvoker(() =>
+                        {
+                            row["state"] = msg;
+                            // Each row's result is committed straight away, so the DataTable holds
+                            // no pending changes for later filters and edits.
+                            row.Table.AcceptChanges();
+                        }));
                         if (this.toolbar1.InvokeRequired)
                         {
                             this.toolbar1.Invoke(new MethodInvoker(() =>
@@ -169,6 +180,10 @@ namespace VipDecrypt
                     this.Invoke(new MethodInvoker(() =>
                     {
                         timer1.Stop();
+                        if (task.Exception != null)
+                        {
+                            MessageBox.Show(task.Exception.GetBaseException().Message);
+                        }
                         CopyDataToFix();
                         btnSearch.Enabled = true;
                         btnStop.Visible = false;
@@ -239,12 +254,11 @@ namespace VipDecrypt
                 row.Cells["colFixState"].Value = "";
             }
 
-            // This query is deferred. It is evaluated again for each Count call and for the
-            // foreach on the worker thread, so it reads the checkboxes as they are at that moment.
+            // Evaluated once here on the UI thread, so the worker below reads no checkboxes.
             var selecedRows = (from DataGridViewRow row in dgvFix.Rows
                                let cell = row.Cells["colChecked"]
                                where cell.Value != null && cell.Value != DBNull.Value && Convert.ToBoolean(cell.Value)
-                               select row);
+                               select row).ToList();
 
             if (selecedRows.Count() <= 0)
             {
@@ -256,6 +270,7 @@ namespace VipDecrypt
             //处理数据
             dgvFix.EndEdit();
             btnSearch.Enabled = false;
+            baseUrl = txtvipshopurl.Text.Trim().TrimEnd('/');
             Task.Factory.StartNew(() =>
            {
                try
@@ -280,7 +295,6 @@ namespace VipDecrypt
                            amt = 0;
                        }
                        //加密余额
-                       baseUrl = txtvipshopurl.Text.Trim().TrimEnd('/');
                        // The amount is sent as the decimal's ToString text in the current culture.
                        string strEncryption = EncryptResidual(baseUrl, amt.ToString(), out msg);
                        if (msg != "正常")
@@ -338,13 +352,13 @@ namespace VipDecrypt
                            MessageBox.Show(string.Format("修复完成,选中[{0}]项,修复[{1}]项", selectCount, successCount));
 
                            this.dgvFix.EndEdit();
-                           // Removes rows whose State is "成功" from the problem list once the run
-                           // has finished.
+                           // Removes rows whose State is "执行成功" from the problem list once the
+                           // run has finished.
                            foreach (DataRow dr in dtNeedFix.Rows)
                            {
                                if (dr["State"] != null && dr["State"] != DBNull.Value)
                                {
-                                   if (dr["State"].ToString() == "成功")
+                                   if (dr["State"].ToString() == "执行成功")
                                    {
                                        dr.Delete();
                                    }
@@ -575,7 +589,10 @@ namespace VipDecrypt
                 return;
             }
             baseUrl = txtvipshopurl.Text.Trim().TrimEnd('/');
-            new FrmStrDecrypt() { BaseUrl = baseUrl, MaximizeBox = false, StartPosition = FormStartPosition.CenterScreen }.ShowDialog();
+            using (var frm = new FrmStrDecrypt() { BaseUrl = baseUrl, MaximizeBox = false, StartPosition = FormStartPosition.CenterScreen })
+            {
+                frm.ShowDialog();
+            }
         }
 
         private bool CheckUrl()

@@ -28,15 +28,17 @@ namespace VipDecrypt
             // 3000 ms covers both the connection and the response, which is much shorter than
             // HttpPost's default of 10000.
             httpWebRequest.Timeout = 3000;
-            var httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
-            var stream = httpWebResponse.GetResponseStream();
-            if (stream != null)
+            using (var httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
             {
-                var streamReader = new StreamReader(stream, encoding);
-                result = streamReader.ReadToEnd();
-                streamReader.Close();
-                stream.Close();
-                return result;
+                var stream = httpWebResponse.GetResponseStream();
+                if (stream != null)
+                {
+                    using (var streamReader = new StreamReader(stream, encoding))
+                    {
+                        result = streamReader.ReadToEnd();
+                    }
+                    return result;
+                }
             }
             return result;
         }
@@ -51,7 +53,7 @@ namespace VipDecrypt
         /// <returns></returns>
         public static string HttpPost(string url, string body, ref string cookie, int timeout = 10000)
         {
-            // The validation handler is added on every call. It rejects any certificate with a
+            // The validation handler is set on every call, once. It rejects any certificate with a
             // policy error, so HTTPS hosts must present a valid chain.
             SetCertificatePolicy();
             try
@@ -68,7 +70,10 @@ namespace VipDecrypt
                 // ContentLength must count UTF-8 bytes, not characters. "中" is one char but three
                 // bytes, so body.Length would undercount.
                 httpWebRequest.ContentLength = bytes.Length;
-                httpWebRequest.GetRequestStream().Write(bytes, 0, bytes.Length);
+                using (Stream requestStream = httpWebRequest.GetRequestStream())
+                {
+                    requestStream.Write(bytes, 0, bytes.Length);
+                }
 
                 HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
                 using (StreamReader reader = new StreamReader(httpWebResponse.GetResponseStream(), encoding))
@@ -108,6 +113,8 @@ namespace VipDecrypt
         /// </summary>
         public static void SetCertificatePolicy()
         {
+            ServicePointManager.ServerCertificateValidationCallback
+                       -= RemoteCertificateValidate;
             ServicePointManager.ServerCertificateValidationCallback
                        += RemoteCertificateValidate;
         }
