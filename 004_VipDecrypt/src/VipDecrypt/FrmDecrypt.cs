@@ -62,6 +62,8 @@ namespace VipDecrypt
             btnStop.Visible = true;
             this.ctlPrg.Style = ProgressBarStyle.Continuous;
             baseUrl = txtvipshopurl.Text.Trim().TrimEnd('/');
+            List<SqlParameter> sqlParams;
+            string sqlWhere = BuildWhere(out sqlParams);
             if (source.IsCancellationRequested)
             {
                 source = new CancellationTokenSource();
@@ -77,11 +79,13 @@ namespace VipDecrypt
                     timer1.Stop();
                     timer1.Start();
                 }));
-                List<SqlParameter> sqlParams;
-                string sqlWhere = BuildWhere(out sqlParams);
                 finish = false;
                 // Replaces the table object, so the grid is rebound to the new instance below.
                 this.dtAll = VipDAL.GetVipData(sqlWhere, sqlParams.ToArray());
+                if (this.dtAll == null)
+                {
+                    throw new Exception("查询会员数据失败！");
+                }
                 if (this.InvokeRequired)
                 {
                     this.Invoke(new MethodInvoker(() =>
@@ -566,7 +570,7 @@ namespace VipDecrypt
             string url = Gfunc.GetConfigValue("ServerUrl", "http://localhost:56789");
             txtvipshopurl.Text = url;
             List<t_rm_vip_type> types = VipDAL.GetVipTypes();
-            foreach (var x in types)
+            foreach (var x in types ?? new List<t_rm_vip_type>())
             {
                 chkType.Items.Add(x);
             }
