@@ -108,7 +108,7 @@ namespace VipDecrypt
                 // Rethrows a failed query, so the last step reports it.
                 task.Wait();
                 int recordCount;
-                if (dtAll == null || dtAll.Rows.Count <= 0)
+                if (dtAll.Rows.Count <= 0)
                 {
                     finish = true;
                     return;
