@@ -38,8 +38,7 @@ namespace albeLix.Tools.Infrastructure
                 while ((theEntry = s.GetNextEntry()) != null)
                 {
                     string directoryName = "";
-                    string pathToZip = "";
-                    pathToZip = theEntry.Name;
+                    string pathToZip = theEntry.Name;
 
                     if (pathToZip != "")
                         directoryName = Path.GetDirectoryName(pathToZip) + "\\";//获取目录
@@ -59,7 +58,7 @@ namespace albeLix.Tools.Infrastructure
                     {
                         // A file is written when it is missing or when OverWrite is true. A
                         // skipped entry's data is not read; GetNextEntry moves past it.
-                        if ((File.Exists(TargetDirectory + directoryName + fileName) && OverWrite != false) || (!File.Exists(TargetDirectory + directoryName + fileName)))//判断文件是否存在,以及是否允许覆盖
+                        if ((File.Exists(TargetDirectory + directoryName + fileName) && OverWrite) || (!File.Exists(TargetDirectory + directoryName + fileName)))//判断文件是否存在,以及是否允许覆盖
                         {
                             //创建解压文件
                             using (FileStream streamWriter = File.Create(TargetDirectory + directoryName + fileName))

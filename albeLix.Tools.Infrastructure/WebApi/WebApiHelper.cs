@@ -82,13 +82,13 @@ namespace albeLix.Tools.Infrastructure.WebApi
                         // and flushed.
                         using (var response = webRequest.GetResponse() as HttpWebResponse)
                         {
-                            using (var resposeStream = response.GetResponseStream())
+                            using (var responseStream = response.GetResponseStream())
                             {
-                                using (var reader = new StreamReader(resposeStream, System.Text.Encoding.UTF8))
+                                using (var reader = new StreamReader(responseStream, System.Text.Encoding.UTF8))
                                 {
                                     var jsonString = reader.ReadToEnd();
                                     result = JsonConvert.DeserializeObject<T>(jsonString);
-                                    resposeStream.Close();
+                                    responseStream.Close();
                                 }
                             }
                         }
@@ -149,16 +149,16 @@ namespace albeLix.Tools.Infrastructure.WebApi
                 throw new InvalidOperationException("只支持.NET原生类型的SQL调用。");
             }
 
-            var reponse = this.PostData<DataTransResponseDTO>(
+            var response = this.PostData<DataTransResponseDTO>(
                 "Passthrough/GetSecureString"
                 , new DataRequstGet { dt = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), request = script }
                 , 100000);
-            if (!reponse.Success)
+            if (!response.Success)
             {
-                throw new InvalidOperationException(string.Format("调用失败：{0}", reponse.Message));
+                throw new InvalidOperationException(string.Format("调用失败：{0}", response.Message));
             }
 
-            var data = reponse.GetResponseData<DatabaseInvokeResult>();
+            var data = response.GetResponseData<DatabaseInvokeResult>();
             // Output parameter values are copied back into script.Parameters before any result
             // conversion. A conversion error therefore still leaves them updated.
             RestoreOutputParameter(script, data.OutParameters);
@@ -224,16 +224,16 @@ namespace albeLix.Tools.Infrastructure.WebApi
                 throw new ArgumentException("参数scripts不能为NULL");
             }
 
-            var reponse = this.PostData<DataTransResponseDTO>(
+            var response = this.PostData<DataTransResponseDTO>(
                 "Passthrough/PutSecureString"
                 , new DataRequstPut { dt = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), request = scripts }
                 , 100000);
-            if (!reponse.Success)
+            if (!response.Success)
             {
-                throw new InvalidOperationException(string.Format("调用失败：{0}", reponse.Message));
+                throw new InvalidOperationException(string.Format("调用失败：{0}", response.Message));
             }
 
-            var data = reponse.GetResponseData<DatabaseInvokeResult>();
+            var data = response.GetResponseData<DatabaseInvokeResult>();
             // Data carries the affected row count from the service.
             return Convert.ToInt32(data.Data);
         }

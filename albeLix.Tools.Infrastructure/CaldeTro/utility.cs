@@ -30,7 +30,7 @@ namespace CaldeTro
         static public object GetValidateData(TypeCode ptTypeCode, object objValue, object defaultValue)
         {
             String strValue = CStr(objValue);
-            String strTrimed = "";
+            String strTrimmed = "";
             object objRtn = null;
 
             switch (ptTypeCode)
@@ -55,8 +55,8 @@ namespace CaldeTro
                         {
                             return objValue;
                         }
-                        strTrimed = Trim(strValue);
-                        if (strTrimed == "")
+                        strTrimmed = Trim(strValue);
+                        if (strTrimmed == "")
                             objRtn = Convert.ChangeType(0, ptTypeCode);
                         decimal decValue = Decimal.Parse(strValue, System.Globalization.NumberStyles.Any);
                         objRtn = Convert.ChangeType(ptTypeCode == TypeCode.Char ? (object)Convert.ToInt32(decValue) : decValue, ptTypeCode);
