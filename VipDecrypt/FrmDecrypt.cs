@@ -20,14 +20,13 @@ namespace VipDecrypt
         private CancellationTokenSource source = new CancellationTokenSource();
         private CancellationToken token;
         private string baseUrl = "";
-        DateTime Now = DateTime.Now;
+        DateTime scanStart = DateTime.Now;
 
         public FrmDecrypt()
         {
             InitializeComponent();
             this.dtAll = new DataTable();
             this.dtNeedFix = new DataTable();
-            _ = this.source.Token;
             dgvAll.Enabled = false;
         }
 
@@ -73,7 +72,7 @@ namespace VipDecrypt
             {
                 // Restarts the elapsed-time base on the worker thread before the timer is
                 // restarted on the UI thread.
-                this.Now = DateTime.Now;
+                this.scanStart = DateTime.Now;
                 this.Invoke(new MethodInvoker(() =>
                 {
                     timer1.Stop();
@@ -208,9 +207,7 @@ namespace VipDecrypt
             {
                 return;
             }
-            Rectangle rec = e.RowBounds;
-            Point b = rec.Location;
-            var rectangle = new Rectangle(b.X, e.RowBounds.Location.Y, dgvAll.RowHeadersWidth - 4, e.RowBounds.Height);
+            var rectangle = new Rectangle(e.RowBounds.Location.X, e.RowBounds.Location.Y, dgvAll.RowHeadersWidth - 4, e.RowBounds.Height);
 
             TextRenderer.DrawText(e.Graphics, (e.RowIndex + 1).ToString(),
                 dgvAll.RowHeadersDefaultCellStyle.Font,
@@ -259,18 +256,18 @@ namespace VipDecrypt
             }
 
             // Evaluated once here on the UI thread, so the worker below reads no checkboxes.
-            var selecedRows = (from DataGridViewRow row in dgvFix.Rows
+            var selectedRows = (from DataGridViewRow row in dgvFix.Rows
                                let cell = row.Cells["colChecked"]
                                where cell.Value != null && cell.Value != DBNull.Value && Convert.ToBoolean(cell.Value)
                                select row).ToList();
 
-            if (selecedRows.Count() <= 0)
+            if (selectedRows.Count() <= 0)
             {
                 MessageBox.Show("没有待修复的数据");
                 return;
             }
 
-            selectCount = selecedRows.Count();
+            selectCount = selectedRows.Count();
             //处理数据
             dgvFix.EndEdit();
             btnSearch.Enabled = false;
@@ -279,7 +276,7 @@ namespace VipDecrypt
            {
                try
                {
-                   foreach (DataGridViewRow row in selecedRows)
+                   foreach (DataGridViewRow row in selectedRows)
                    {
                        string cardId = row.Cells["colFixCardId"].Value.ToString().Trim();
                        if (this.InvokeRequired)
@@ -392,7 +389,7 @@ namespace VipDecrypt
             {
                 string requestMsg = "";
                 // Encryption and decryption use the same endpoint. stype selects the operation.
-                string url = baseUrl + "/api/eShopAPI/\\GetCardAmtDesOrEn";
+                string url = baseUrl + "/api/eShopAPI/GetCardAmtDesOrEn";
                 ApiRequestModel model = new ApiRequestModel();
                 model.amount = srcStr.Trim();
                 model.stype = "1";//1、解密2、加密
@@ -432,7 +429,7 @@ namespace VipDecrypt
             try
             {
                 string requestMsg = "";
-                string url = baseUrl + "/api/eShopAPI/\\GetCardAmtDesOrEn";
+                string url = baseUrl + "/api/eShopAPI/GetCardAmtDesOrEn";
                 ApiRequestModel model = new ApiRequestModel();
                 model.amount = srcStr.Trim();
                 model.stype = "2";//1、解密2、加密
@@ -493,9 +490,7 @@ namespace VipDecrypt
             {
                 return;
             }
-            Rectangle rec = e.RowBounds;
-            Point b = rec.Location;
-            var rectangle = new Rectangle(b.X, e.RowBounds.Location.Y, dgvFix.RowHeadersWidth - 4, e.RowBounds.Height);
+            var rectangle = new Rectangle(e.RowBounds.Location.X, e.RowBounds.Location.Y, dgvFix.RowHeadersWidth - 4, e.RowBounds.Height);
             TextRenderer.DrawText(e.Graphics, (e.RowIndex + 1).ToString(),
                 dgvFix.RowHeadersDefaultCellStyle.Font,
                 rectangle,
@@ -655,7 +650,7 @@ namespace VipDecrypt
         {
             // Shows elapsed time as a clock value, for example 75 seconds shows as 00:01:15. HH
             // wraps after 24 hours.
-            this.lblTime.Text = new DateTime((DateTime.Now - Now).Ticks).ToString("HH:mm:ss");
+            this.lblTime.Text = new DateTime((DateTime.Now - scanStart).Ticks).ToString("HH:mm:ss");
         }
 
         private void dgvFix_CellContentClick(object sender, DataGridViewCellEventArgs e)

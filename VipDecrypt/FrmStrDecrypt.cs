@@ -21,15 +21,15 @@ namespace VipDecrypt
 
         private void btnVipEn_Click(object sender, EventArgs e)
         {
-            string restStr = "";
-            // The status text comes back through restStr; the returned value fills the opposite
+            string statusMsg = "";
+            // The status text comes back through statusMsg; the returned value fills the opposite
             // box even when the status is not "正常".
-            txtVipDe.Text = FrmDecrypt.EncryptResidual(BaseUrl,txtVipEn.Text.Trim(), out restStr);
+            txtVipDe.Text = FrmDecrypt.EncryptResidual(BaseUrl,txtVipEn.Text.Trim(), out statusMsg);
             // Only the exact text "正常" counts as success. Any other status is shown to the user
             // as-is.
-            if (restStr != "正常")
+            if (statusMsg != "正常")
             {
-                MessageBox.Show(restStr);
+                MessageBox.Show(statusMsg);
             }
         }
 
@@ -40,11 +40,11 @@ namespace VipDecrypt
 
         private void btnVipDe_Click(object sender, EventArgs e)
         {
-            string strRest = "";
-            txtVipEn.Text = FrmDecrypt.DecryptResidual(BaseUrl,txtVipDe.Text.Trim(), out strRest);
-            if (strRest != "正常")
+            string statusMsg = "";
+            txtVipEn.Text = FrmDecrypt.DecryptResidual(BaseUrl,txtVipDe.Text.Trim(), out statusMsg);
+            if (statusMsg != "正常")
             {
-                MessageBox.Show(strRest);
+                MessageBox.Show(statusMsg);
             }
         }
 
@@ -61,15 +61,15 @@ namespace VipDecrypt
         {
             try
             {
-                string rest = "";
-                string aUrl = BaseUrl + "/api/eShopAPI/GetOperPwdDesOrEn";
+                string cookie = "";
+                string url = BaseUrl + "/api/eShopAPI/GetOperPwdDesOrEn";
                 ApiRequestModel model = new ApiRequestModel()
                 {
                      amount=txtOperEn.Text.Trim(),
                       stype="1"
                 };
                 // The cookie out-value is not read here.
-                var respStr = HttpHelper.HttpPost(aUrl, JsonConvert.SerializeObject(model), ref rest);
+                var respStr = HttpHelper.HttpPost(url, JsonConvert.SerializeObject(model), ref cookie);
                 var result = JsonConvert.DeserializeObject<ApiResultModel>(respStr);
                 // A Code of 1 is treated as failure, and the message carries the reason. Any other
                 // code puts the message into the plain-text box.

@@ -23,8 +23,7 @@ namespace VipDecrypt
         {
             try
             {
-                var tb = DbHelper.Instance.GetData(sql, sqlParams);
-                return tb;
+                return DbHelper.Instance.GetData(sql, sqlParams);
             }
             catch
             {
@@ -46,10 +45,10 @@ namespace VipDecrypt
             string sql = string.Format("select top 1 remain_amt from t_rm_vip_savelist where card_id= '{0}'  ORDER by ope_date DESC", SqlQuote(card_id));
             try
             {
-                var tb = DbHelper.Instance.GetSingle(sql);
+                var remainAmt = DbHelper.Instance.GetSingle(sql);
                 // A value that does not parse as a decimal goes through TryDec instead of throwing
                 // here.
-                return SIString.TryDec(tb);
+                return SIString.TryDec(remainAmt);
             }
             catch
             {

@@ -1,5 +1,4 @@
 using albeLix.Tools.Infrastructure;
-using VipDecrypt;
 
 namespace VipDecrypt
 {

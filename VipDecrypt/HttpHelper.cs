@@ -92,10 +92,7 @@ namespace VipDecrypt
                     StringBuilder sb = new StringBuilder();
                     using (StreamReader reader = new StreamReader(errRes.GetResponseStream(), Encoding.UTF8))
                     {
-                        string text = reader.ReadToEnd();
-                        string str;
-                        str = text;
-                        sb.Append(str);
+                        sb.Append(reader.ReadToEnd());
                     }
                     throw new Exception(sb.ToString());
                 }
