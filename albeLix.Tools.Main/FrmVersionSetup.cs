@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using albeLix.Tools.Infrastructure;
 using albeLix.Tools.Infrastructure.WebApi;
 using albeLix.Tools.Main.Comm;
-using albeLix.Tools.VipDecrypt;
 using Newtonsoft.Json;
 
 namespace albeLix.Tools.Main
@@ -64,12 +63,12 @@ namespace albeLix.Tools.Main
         {
             try
             {
-                string errMsg = "";
-                var rstData = global::VipDecrypt.HttpHelper.HttpPost(txtServerURL.Text.Trim() + "/api/eShopAPI/GetConnection", "", ref errMsg, 10000);
-                ApiResult reslut = JsonConvert.DeserializeObject<ApiResult>(rstData);
+                string cookie = "";
+                var rstData = global::VipDecrypt.HttpHelper.HttpPost(txtServerURL.Text.Trim() + "/api/eShopAPI/GetConnection", "", ref cookie, 10000);
+                ApiResult result = JsonConvert.DeserializeObject<ApiResult>(rstData);
                 // A null or non-JSON response throws here or during deserialization, and the outer
                 // catch reports it as a connection failure.
-                if (!reslut.success)
+                if (!result.success)
                 {
                     MessageBox.Show("网站连接失败！", AppInfo.AppName);
                     return false;
@@ -132,7 +131,6 @@ namespace albeLix.Tools.Main
                 if (!CheckURL())
                     return;
 
-                string ip = txtServerIP.Text.Trim();
                MessageBox.Show("连接成功！", AppInfo.AppName);
             }
             catch (Exception ex)
