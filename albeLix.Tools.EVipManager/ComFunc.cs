@@ -26,45 +26,45 @@ namespace albeLix.Tools.EVipManager
             // local value is blank. The checks run in the order card type, reader type, baud,
             // port. The first failure sets msg and returns false, and outputs assigned before it
             // stay set.
-            string filename = "";
+            string parmValue = "";
 
             string cfg = Gfunc.GetConfigValue("pos_save_ictype", "").Trim();
             if (cfg.Length>0)
             {
-                filename = cfg;
+                parmValue = cfg;
             }
             else
             {
-                filename = ComFunc.GetSysParm("pos_save_ictype", "NONE").Trim(); ;
+                parmValue = ComFunc.GetSysParm("pos_save_ictype", "NONE").Trim();
             }
             
             // "NONE" is the first choice in the setup form's lists, so a saved "NONE" means the
             // setting was never chosen.
-            if (filename == "NONE")
+            if (parmValue == "NONE")
             {
                 msg = "IC卡类型不能为空，请至[会员发卡]中进行[读卡器设置]！";
                 return false;
             }
 
-            icType = filename;
+            icType = parmValue;
 
             cfg = Gfunc.GetConfigValue("pos_save_Read_type", "").Trim();
             if (cfg.Length>0)
             {
-                filename = cfg;
+                parmValue = cfg;
             }
             else
             {
-                filename = ComFunc.GetSysParm("pos_save_Read_type", "NONE").Trim();;
+                parmValue = ComFunc.GetSysParm("pos_save_Read_type", "NONE").Trim();
             }
 
-            if (filename == "NONE")
+            if (parmValue == "NONE")
             {
                 msg = "读卡器类型不能为空，请至[会员发卡]中进行[读卡器设置]！";
                 return false;
             }
 
-            rdType = filename;
+            rdType = parmValue;
 
             int tmp;
             cfg = Gfunc.GetConfigValue("pos_save_Read_s", "");
@@ -72,21 +72,21 @@ namespace albeLix.Tools.EVipManager
             // value is tried.
             if (cfg.Length > 0 && int.TryParse(cfg, out tmp))
             {
-               filename = cfg;
+               parmValue = cfg;
             }else
             {
-                filename = ComFunc.GetSysParm("pos_save_Read_s", "9600").Trim(); ;
+                parmValue = ComFunc.GetSysParm("pos_save_Read_s", "9600").Trim();
             }
             
 
-            if (string.IsNullOrEmpty(filename))
+            if (string.IsNullOrEmpty(parmValue))
             {
                 msg = "IC卡波特率不能为空，请至[会员发卡]中进行[读卡器设置]！";
                 return false;
             }
             
             // Zero and negative rates pass here. Only the setup form rejects them, when saving.
-            if (!int.TryParse(filename, out rdbaud))
+            if (!int.TryParse(parmValue, out rdbaud))
             {
                 msg = "IC卡波特率须为整数，请至[会员发卡]中进行[读卡器设置]！";
                 return false;
@@ -95,19 +95,19 @@ namespace albeLix.Tools.EVipManager
             cfg = Gfunc.GetConfigValue("pos_save_Read_Coe", "");
             if (cfg.Length>0)
             {
-                filename = cfg;
+                parmValue = cfg;
             }
             else
             {
-                filename = ComFunc.GetSysParm("pos_save_Read_Coe", "NONE").Trim();
+                parmValue = ComFunc.GetSysParm("pos_save_Read_Coe", "NONE").Trim();
             }
 
-            if (filename == "NONE")
+            if (parmValue == "NONE")
             {
                 msg = "读卡器接口不能为空，请至[会员发卡]中进行[读卡器设置]！";
                 return false;
             }
-            rdcom = filename;
+            rdcom = parmValue;
             return true;
         }
 
@@ -209,10 +209,10 @@ namespace albeLix.Tools.EVipManager
         }
 
         /// <summary>
-        /// isRedORWrite is compared only with "Write"; any other value reads. On success cardNo
+        /// readOrWrite is compared only with "Write"; any other value reads. On success cardNo
         /// holds the id read from the card, and amount is left as passed in.
         /// </summary>
-        public static bool GetCardNoFromIC(ref string cardNo, ref decimal amount, ref string msg, string pwd, string isRedORWrite)
+        public static bool GetCardNoFromIC(ref string cardNo, ref decimal amount, ref string msg, string pwd, string readOrWrite)
         {
    
             string icType = string.Empty;
@@ -266,7 +266,7 @@ namespace albeLix.Tools.EVipManager
                     {
                         // Serial SLE4442 write requests return true before a reader is opened,
                         // leaving cardNo unchanged.
-                        if (isRedORWrite == "Write")
+                        if (readOrWrite == "Write")
                         {
                             //如果是写卡再执行 会引发怪异问题
                             return true;
@@ -279,7 +279,7 @@ namespace albeLix.Tools.EVipManager
                 {
                     rw = new RW_SLE4428();
                     rw.Init(rdcom, rdbaud, md);
-                    if (isRedORWrite == "Write") 
+                    if (readOrWrite == "Write") 
                     {
                         try
                         {
@@ -321,7 +321,7 @@ namespace albeLix.Tools.EVipManager
                     }
                 }
 
-                if (isRedORWrite == "Write")
+                if (readOrWrite == "Write")
                 {
                     if (icType == "SLE4442" && rdcom.ToLower() != "usb")
                     {
@@ -467,7 +467,7 @@ namespace albeLix.Tools.EVipManager
             return true;
         }
 
-        public static bool outpwd( ref string cardId, ref string msg, string pwd)
+        public static bool ClearCardPwd(ref string cardId, ref string msg, string pwd)
         {
 
             string icType = string.Empty;
@@ -541,7 +541,7 @@ namespace albeLix.Tools.EVipManager
             // Callers build the full number from it.
             int iValue = 1;
             string sheetNo = "";
-            string returnDate = string.Empty;
+            string returnValue = string.Empty;
             string strSQL = "";
             System.Text.StringBuilder strSB = new System.Text.StringBuilder();
                 if (sheetId != "")
@@ -556,26 +556,26 @@ namespace albeLix.Tools.EVipManager
                     {
                         // With no row yet for this sheet and branch, one is created holding 1, and
                         // 1 is returned as the first number.
-                        string strSQl = "insert into t_sys_sheetno_flow(sheet_id,branch_no,sheet_value,temp_value,last_time)";
-                        strSQl += "values('" + SqlText(sheetId) + "','" + SqlText(branchID) + "','1','0',getdate())";
-                        DbHelper.Instance.GetSingle(strSQl.ToString());
+                        string insertSql = "insert into t_sys_sheetno_flow(sheet_id,branch_no,sheet_value,temp_value,last_time)";
+                        insertSql += "values('" + SqlText(sheetId) + "','" + SqlText(branchID) + "','1','0',getdate())";
+                        DbHelper.Instance.GetSingle(insertSql);
 
                         //返回值重新赋值
                         sheetNo = sheetId + branchID + DateTime.Now.ToString("yyMMdd") + "0001";
-                        returnDate = "1";
+                        returnValue = "1";
                     }
                     else
                     {
 
-                        returnDate = DbHelper.Instance.GetSingle(strSB.ToString()).ToString();
+                        returnValue = DbHelper.Instance.GetSingle(strSB.ToString()).ToString();
 
                         string nowDate = System.DateTime.Now.ToString("yyyy-MM-dd");
-                        string DbDate = DbHelper.Instance.GetSingle("SELECT convert(char(10),last_time,121) FROM t_sys_sheetno_flow  WHERE sheet_id ='" + SqlText(sheetId) + "' and branch_no='"+SqlText(branchID)+"'").ToString();
+                        string dbDate = DbHelper.Instance.GetSingle("SELECT convert(char(10),last_time,121) FROM t_sys_sheetno_flow  WHERE sheet_id ='" + SqlText(sheetId) + "' and branch_no='"+SqlText(branchID)+"'").ToString();
                         // Both sides are yyyy-MM-dd, because style 121 is cut to 10 characters. A
                         // counter last touched on an earlier day therefore restarts at 1.
-                        if (nowDate == DbDate)
+                        if (nowDate == dbDate)
                         {
-                            iValue = int.Parse(returnDate);
+                            iValue = int.Parse(returnValue);
                             // A stored 0 is treated as 1, so the next number issued is 2.
                             if (iValue == 0)
                             {
@@ -588,7 +588,7 @@ namespace albeLix.Tools.EVipManager
                                 // "42" and gives prefix + "0042".
                                 strSQL = "Update t_sys_sheetno_flow set sheet_value = " + (iValue + 1).ToString() + ",last_time=getdate()  WHERE sheet_id ='" + SqlText(sheetId) + "'" +
                             "and branch_no='" + SqlText(branchID) + "'";
-                                returnDate = (iValue + 1).ToString();
+                                returnValue = (iValue + 1).ToString();
                             }
                             else
                             {
@@ -596,23 +596,21 @@ namespace albeLix.Tools.EVipManager
                                 // below then moves it past any number already used today.
                                 strSQL = "Update t_sys_sheetno_flow set sheet_value = 1,last_time=getdate() WHERE sheet_id ='" + SqlText(sheetId) + "'" +
                             "and branch_no='" + SqlText(branchID) + "'";
-                                returnDate = "1";
+                                returnValue = "1";
                             }
-                            sheetNo = sheetId + branchID + DateTime.Now.ToString("yyMMdd") + returnDate.PadLeft(4, '0');
+                            sheetNo = sheetId + branchID + DateTime.Now.ToString("yyMMdd") + returnValue.PadLeft(4, '0');
                         }
                         else
                         {
                             sheetNo = sheetId + branchID + DateTime.Now.ToString("yyMMdd") + "0001";
                             strSQL = "Update t_sys_sheetno_flow set sheet_value = 1,last_time=getdate() WHERE sheet_id ='" + SqlText(sheetId) + "'" +
                         "and branch_no='" + SqlText(branchID) + "'";
-                            returnDate = "1";
+                            returnValue = "1";
                         }
                     }
 
-                    string validateTable = "";
-                    string validateField = "";
-                    validateTable = "t_rm_payflow";
-                    validateField = "flow_no";
+                    string validateTable = "t_rm_payflow";
+                    string validateField = "flow_no";
 
                     //防止发生重复
                     string validateSql = "select count(1) from " + validateTable + " where " + validateField + "='" + SqlText(sheetNo) + "'";
@@ -632,13 +630,13 @@ namespace albeLix.Tools.EVipManager
 
                         strSQL = "Update t_sys_sheetno_flow set sheet_value = '" + iMaxValue.ToString() + "',last_time=getdate() WHERE sheet_id ='" + SqlText(sheetId) + "'" +
                                                 "and branch_no='" + SqlText(branchID) + "'";
-                        returnDate = iMaxValue.ToString();
+                        returnValue = iMaxValue.ToString();
                     }
 
                     //执行
                     DbHelper.Instance.ExecuteSql(strSQL);
                 }
-            return returnDate;
+            return returnValue;
         }
 
         /// <summary>
@@ -680,10 +678,10 @@ namespace albeLix.Tools.EVipManager
             StreamWriter sw = null;
             try
             {
-                string TestDir = logPath.Substring(0, logPath.LastIndexOf("\\"));
-                if (!Directory.Exists(TestDir))//如果不存在则创建
+                string logDir = logPath.Substring(0, logPath.LastIndexOf("\\"));
+                if (!Directory.Exists(logDir))//如果不存在则创建
                 {
-                    Directory.CreateDirectory(TestDir);
+                    Directory.CreateDirectory(logDir);
                 }
                 // Any attribute other than Normal, such as ReadOnly, is reset so that opening the
                 // file for append does not fail.

@@ -44,61 +44,61 @@ namespace albeLix.Tools.EVipManager
         /// </summary>
         private void InitParm()
         {
-            string filename = "";
+            string parmValue = "";
             // Same precedence as CheckICParm: local config first, system table only when blank. A
             // blank baud shows 9600.
             string cfg=Gfunc.GetConfigValue("pos_save_Read_type", "").Trim();
             if (cfg.Length>0)
             {
-                filename = cfg;
+                parmValue = cfg;
             }
             else
             {
-                filename = ComFunc.GetSysParm("pos_save_Read_type", "NONE").Trim();
+                parmValue = ComFunc.GetSysParm("pos_save_Read_type", "NONE").Trim();
             }
             // Reader type is set before card type because setting it fires SelectedIndexChanged,
             // which rebuilds the card type list and may reset the baud. The values set afterwards
             // therefore win.
-            cbbHType.Text = filename;
+            cbbHType.Text = parmValue;
 
             cfg = Gfunc.GetConfigValue("pos_save_ictype", "").Trim();
             if (cfg.Length>0)
             {
-                filename = cfg;
+                parmValue = cfg;
             }
             else
             {
-                filename = ComFunc.GetSysParm("pos_save_ictype", "NONE").Trim();
+                parmValue = ComFunc.GetSysParm("pos_save_ictype", "NONE").Trim();
             }
-            cbbCardType.Text = filename;
+            cbbCardType.Text = parmValue;
 
             int tmp;
             cfg = Gfunc.GetConfigValue("pos_save_Read_s", "");
             if (cfg.Length > 0 && int.TryParse(cfg, out tmp))
             {
-                filename = cfg;
+                parmValue = cfg;
             }
             else
             {
-                filename = ComFunc.GetSysParm("pos_save_Read_s", "9600").Trim(); ;
+                parmValue = ComFunc.GetSysParm("pos_save_Read_s", "9600").Trim();
             }
 
-            if (string.IsNullOrEmpty(filename))
+            if (string.IsNullOrEmpty(parmValue))
             {
-                filename = "9600";
+                parmValue = "9600";
             }
-            this.txtBaud.Text = filename;
+            this.txtBaud.Text = parmValue;
 
             cfg = Gfunc.GetConfigValue("pos_save_Read_Coe", "");
             if (cfg.Length>0)
             {
-                filename = cfg;
+                parmValue = cfg;
             }
             else
             {
-                filename = ComFunc.GetSysParm("pos_save_Read_Coe", "NONE").Trim();
+                parmValue = ComFunc.GetSysParm("pos_save_Read_Coe", "NONE").Trim();
             }
-            cbbPort.Text = filename;
+            cbbPort.Text = parmValue;
         }
 
 

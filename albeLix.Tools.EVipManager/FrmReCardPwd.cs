@@ -65,8 +65,7 @@ namespace albeLix.Tools.EVipManager
         private void btnClearCard_Click(object sender, System.EventArgs e)
         {
             string strErrMsg = string.Empty;
-            string strCardNo = string.Empty;
-            strCardNo = this.txtCardNo.Text.Trim();
+            string strCardNo = this.txtCardNo.Text.Trim();
             if (string.IsNullOrEmpty(strCardNo))
             {
                 MessageBox.Show("请录入卡ID！");
@@ -78,7 +77,7 @@ namespace albeLix.Tools.EVipManager
                 return;
             }
             // The card number is passed by ref, so this call may change it.
-            if (!ComFunc.outpwd(ref strCardNo, ref strErrMsg, this.txtCardPwd.Text.Trim()))
+            if (!ComFunc.ClearCardPwd(ref strCardNo, ref strErrMsg, this.txtCardPwd.Text.Trim()))
             { 
                 MessageBox.Show(strErrMsg, AppInfo.AppName);
                 return;

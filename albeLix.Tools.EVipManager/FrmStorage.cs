@@ -12,7 +12,7 @@ namespace albeLix.Tools.EVipManager
 {
     /// <summary>
     /// Top-up window for stored-value cards, loaded as a plugin. _model holds the card last found
-    /// by SeachVipInfo, and the save path reads its fields.
+    /// by SearchVipInfo, and the save path reads its fields.
     /// </summary>
     public class FrmStorage : FrmParent, IPlugin
     {
@@ -31,9 +31,9 @@ namespace albeLix.Tools.EVipManager
             // Lists only payment methods with pay_flag '0' that are either cash, Alipay, WeChat or
             // card, or not marked as a system default. 'WZF' is always left out. The trailing
             // order by runs inside the where text.
-            string strswhere= " pay_flag = '0' and (pay_way in('RMB','ZFB','WXF','CRD') OR pay_memo<>'系统默认') and pay_way<>'WZF'  order by pay_way desc ";
+            string strWhere= " pay_flag = '0' and (pay_way in('RMB','ZFB','WXF','CRD') OR pay_memo<>'系统默认') and pay_way<>'WZF'  order by pay_way desc ";
             PosBLL pos = new PosBLL();
-            List<t_bd_payment_info> paylist = pos.GetPaymentInfo(strswhere);
+            List<t_bd_payment_info> paylist = pos.GetPaymentInfo(strWhere);
             // Falls back to an empty list so binding still works. The combo then has no selection,
             // and a save will fail inside the try block.
             if (paylist == null)
@@ -99,7 +99,7 @@ namespace albeLix.Tools.EVipManager
         private void btnSearch_Click(object sender, EventArgs e)
         {
             string strmsg = string.Empty;
-            if (!this.SeachVipInfo(out strmsg, ""))
+            if (!this.SearchVipInfo(out strmsg, ""))
             {
                 MessageBox.Show(strmsg, AppInfo.AppName);
                 return;
@@ -159,7 +159,7 @@ namespace albeLix.Tools.EVipManager
                 string errMsg = string.Empty;
                 // Reads the card again just before saving, which refreshes _model and applies the
                 // use_num check that only a "StorMoney" search enforces.
-                if (!this.SeachVipInfo(out errMsg,"StorMoney"))
+                if (!this.SearchVipInfo(out errMsg,"StorMoney"))
                 {
                     MessageBox.Show(errMsg, AppInfo.AppName);
                     btnStorMoney.Enabled = true;
@@ -219,7 +219,7 @@ namespace albeLix.Tools.EVipManager
                     // cast. Example: a bonus of 100 over 3 instalments gives 100/3*100 = 3333.33,
                     // cast to 3333, then /100 = 33.33.
                     decimal sendamt = (decimal)(Int32)(decimal.Parse(txtSendAmt.Text) / sendcnt * 100) / 100;
-                    // Parses residual_amt directly. SeachVipInfo, by contrast, passes the same
+                    // Parses residual_amt directly. SearchVipInfo, by contrast, passes the same
                     // field through Gfunc.DecryptMoney before showing it.
                     _model.residual_amt = (decimal.Parse(_model.residual_amt) + sendamt).ToString();
                 }
@@ -228,7 +228,7 @@ namespace albeLix.Tools.EVipManager
                     decimal sendamt = (decimal)(Int32)(decimal.Parse(txtSendAmt.Text) / sendcnt * 100) / 100;
                     _model.residual_amt = (decimal.Parse(_model.residual_amt) + sendamt).ToString();
                 }
-                lbLeftMoney.Text = _model.residual_amt.ToString();
+                lbLeftMoney.Text = _model.residual_amt;
                 lbMoney.Text = dcStorageMoney.ToString("#0.00");
                 lbTime.Text = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 lbMemo.Text = txtMemo.Text;
@@ -280,17 +280,17 @@ namespace albeLix.Tools.EVipManager
         private void txtStorMoney_Leave(object sender, EventArgs e)
         {
             string strstor = txtStorMoney.Text;
-            decimal _dc;
+            decimal storMoney;
             // Always 0, so the received amount defaults to the full top-up.
-            decimal _dc1 = 0;
+            decimal deduction = 0;
 
             try
             {
-                if (!decimal.TryParse(strstor, out _dc))
+                if (!decimal.TryParse(strstor, out storMoney))
                 {
                     return;
                 }
-                if (!ComFunc.GetSysParm("pos_sav_plus", "").Equals("1") && _dc < 0)
+                if (!ComFunc.GetSysParm("pos_sav_plus", "").Equals("1") && storMoney < 0)
                 {
                     return;
                 }
@@ -300,17 +300,15 @@ namespace albeLix.Tools.EVipManager
                     return;
                 }
 
-                decimal _jin;
-                _jin = 0;
-                _jin = _dc - _dc1;
+                decimal realMoney = storMoney - deduction;
                 // A negative top-up (allowed under pos_sav_plus) gives a received amount of 0
                 // rather than a negative one.
-                if (_jin < 0)
+                if (realMoney < 0)
                 {
-                    _jin = 0;
+                    realMoney = 0;
                 }
                 
-                txtSj.Text = _jin.ToString("#0.00");
+                txtSj.Text = realMoney.ToString("#0.00");
                 txtSendAmt.Text=_vipInfoBll.getSendAmt(decimal.Parse(txtStorMoney.Text), AppInfo.BranchNo, txtCardNo.Text.Trim()).ToString("#0.00");
                 //积分算法
                 if (AppInfo.ProductType == 4 || AppInfo.ProductType == 8)
@@ -329,7 +327,7 @@ namespace albeLix.Tools.EVipManager
                     // its previous text.
                     if (sendcnt >= 1)
                     {
-                        txtSendCnt.Text = sendcnt.ToString()??"";
+                        txtSendCnt.Text = sendcnt.ToString();
                     }
                 }
                 if (AppInfo.ProductType == 8)
@@ -337,7 +335,7 @@ namespace albeLix.Tools.EVipManager
                     decimal sendcnt = _vipInfoBll.GetRechargeSendCnt(decimal.Parse(txtStorMoney.Text), decimal.Parse(txtSendAmt.Text), AppInfo.BranchNo);
                     if (sendcnt >= 1)
                     {
-                        txtSendCnt.Text = sendcnt.ToString() ?? "";
+                        txtSendCnt.Text = sendcnt.ToString();
                     }
                 }
                 _model.memo = txtMemo.Text.Trim();
@@ -353,9 +351,9 @@ namespace albeLix.Tools.EVipManager
         /// 查询该卡ID的会员信息
         /// </summary>
         /// <param name="errMsg">返回的错误信息</param>
-        /// <param name="seachType">查询类型，储值填StorMoney，其他填空</param>
+        /// <param name="searchType">查询类型，储值填StorMoney，其他填空</param>
         /// <returns></returns>
-        private bool SeachVipInfo(out string errMsg,string seachType)
+        private bool SearchVipInfo(out string errMsg,string searchType)
         {
             errMsg = string.Empty;
             
@@ -371,7 +369,7 @@ namespace albeLix.Tools.EVipManager
             if (_model != null)
             {
                 // Only a top-up search applies this limit. Plain lookups still show the card.
-                if (_model.use_num<=0 && seachType =="StorMoney")
+                if (_model.use_num<=0 && searchType =="StorMoney")
                 {
                     errMsg="会员卡限用次数小于或等于零，不允许充值！";
                     return false;
@@ -386,7 +384,7 @@ namespace albeLix.Tools.EVipManager
                 lbTime.Text = "";
                 lbVipName.Text = _model.vip_name;
                 // The stored balance is encrypted and is decrypted for display.
-                lbLeftMoney.Text = Gfunc.DecryptMoney(_model.residual_amt.ToString()).ToString();
+                lbLeftMoney.Text = Gfunc.DecryptMoney(_model.residual_amt).ToString();
                 LAccumulativeIntegral.Text = _model.acc_num.ToString();
                 // Remaining points are accumulated minus used. Example: 500 earned and 120 used
                 // shows 380.
@@ -405,11 +403,11 @@ namespace albeLix.Tools.EVipManager
         {
             string cardno = string.Empty;
             string err = string.Empty;
-            string errpwd = string.Empty;
+            string cardPwd = string.Empty;
             decimal balance = 0;
             // Fetches the card password settings before the reader is accessed. Its result is not
             // checked here.
-            ComFunc.GetCardPwd(ref errpwd, ref err);
+            ComFunc.GetCardPwd(ref cardPwd, ref err);
             if (!ComFunc.GetCardNoFromIC(ref cardno, ref balance, ref err, "", "Red"))
             {
                 MessageBox.Show(err, AppInfo.AppName); 
@@ -431,8 +429,8 @@ namespace albeLix.Tools.EVipManager
             string cardno = string.Empty;
             string err = string.Empty;
             decimal balance = 0;
-            string errpwd = string.Empty;
-            ComFunc.GetCardPwd(ref errpwd, ref err);
+            string cardPwd = string.Empty;
+            ComFunc.GetCardPwd(ref cardPwd, ref err);
             if (!ComFunc.GetCardNoFromIC(ref cardno, ref balance, ref err, "", "Red"))
             {
                 MessageBox.Show(err, AppInfo.AppName);
@@ -446,18 +444,18 @@ namespace albeLix.Tools.EVipManager
                 MessageBox.Show("卡号不能为空!", AppInfo.AppName);
                 return;
             }
-            t_rm_vip_info m = _vipInfoBll.GetVipInfoByCardNo(txtCardNo.Text.Trim());
+            t_rm_vip_info oldMember = _vipInfoBll.GetVipInfoByCardNo(txtCardNo.Text.Trim());
             decimal dcbalance = 0;
-            if (m != null)
+            if (oldMember != null)
             {
                 
-                dcbalance = Gfunc.DecryptMoney(m.residual_amt);
+                dcbalance = Gfunc.DecryptMoney(oldMember.residual_amt);
                 // Declining the overwrite still loads the existing member for top-up.
-                if (MessageBox.Show(string.Format("该会员已存在数据库中,会员编号:{0},卡内余额:{1},是否覆盖该会员重新录入？", m.card_id, dcbalance.ToString("0.00")), "提示", MessageBoxButtons.YesNo) == DialogResult.Yes)
+                if (MessageBox.Show(string.Format("该会员已存在数据库中,会员编号:{0},卡内余额:{1},是否覆盖该会员重新录入？", oldMember.card_id, dcbalance.ToString("0.00")), "提示", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
                     // The overwrite passes the decrypted database balance and the old record, not
                     // the balance read from the card.
-                    FrmVipInfoInput fm = new FrmVipInfoInput() { VipCardID = cardno, BalanceAmount = dcbalance, OldMemberModel = m };
+                    FrmVipInfoInput fm = new FrmVipInfoInput() { VipCardID = cardno, BalanceAmount = dcbalance, OldMemberModel = oldMember };
                     fm.ShowDialog();
                     if (fm.DialogResult == DialogResult.OK)
                     {
@@ -551,8 +549,8 @@ namespace albeLix.Tools.EVipManager
 
         private void btnReadC_Click(object sender, EventArgs e)
         {
-            FrmCardSetup a = new FrmCardSetup();
-            a.ShowDialog();
+            FrmCardSetup frmSetup = new FrmCardSetup();
+            frmSetup.ShowDialog();
         }
 
         private void txtCardNo_KeyDown(object sender, KeyEventArgs e)

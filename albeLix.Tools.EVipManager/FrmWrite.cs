@@ -15,11 +15,11 @@ namespace albeLix.Tools.EVipManager
 {
     public class FrmWrite : Form, IPlugin
     {
-        int PageSum = 0;
+        int RecordCount = 0;
         int PageIndex = 1;
         int PageSize = 30;
         int count = 0;
-        int SortOrder_ = 0;
+        int sortOrder = 0;
         List<t_rm_vip_info> _listVipInfo;
         public List<t_rm_vip_info> ListVipInfo
         {
@@ -117,16 +117,16 @@ namespace albeLix.Tools.EVipManager
                 }
 
                 //加载会员记录
-                Thread t = new Thread(new ParameterizedThreadStart(LoadGirdView)) { Name = "LoadGirdView" };
-                t.Start((object)node.Name);
+                Thread t = new Thread(new ParameterizedThreadStart(LoadGridView)) { Name = "LoadGridView" };
+                t.Start(node.Name);
             }
             count = 1;
         }
 
-        private void LoadGirdView(object vipType)
+        private void LoadGridView(object vipType)
         {
             // Each tree selection starts its own thread. The lock makes those loads run one at a
-            // time, so PageIndex, PageSum and ListVipInfo come from a single selection.
+            // time, so PageIndex, RecordCount and ListVipInfo come from a single selection.
             lock (this)
             {
                 SetControlVisible(true);
@@ -140,9 +140,8 @@ namespace albeLix.Tools.EVipManager
                 // A new category always starts on page 1.
                 PageIndex = 1;
                 this.ListVipInfo = _vipInfoBll.GetVipInfoByType(vipType.ToString(), PageIndex, PageSize);
-                // PageSum holds the total record count, not the page count. GetChangetips turns it
-                // into pages.
-                PageSum = _vipInfoBll.GetVipInfoByTypeSum(vipType.ToString());
+                // GetChangetips turns the record count into pages.
+                RecordCount = _vipInfoBll.GetVipInfoByTypeSum(vipType.ToString());
                 SetLableText("labsumtip", GetChangetips());
                 BindGridView();
 
@@ -267,22 +266,22 @@ namespace albeLix.Tools.EVipManager
                 return;
             }
 
-            // The thread only posts DoWirteMuchCard back through Invoke. The whole write loop then
+            // The thread only posts DoWriteMuchCard back through Invoke. The whole write loop then
             // runs on the UI thread, and its message boxes are modal to this form.
-            Thread t = new Thread(new ThreadStart(fun)) { Name = "writemuch" };
+            Thread t = new Thread(new ThreadStart(RunWriteMuchCard)) { Name = "writemuch" };
             t.Start();
         }
 
-        void fun() {
-            DoWirteMuchCard(this);
+        void RunWriteMuchCard() {
+            DoWriteMuchCard(this);
         }
         private delegate void Myinvoke(IWin32Window win);
-        private void DoWirteMuchCard(IWin32Window win)
+        private void DoWriteMuchCard(IWin32Window win)
         {
             if (this.InvokeRequired)
             {
-                Myinvoke deg = new Myinvoke(DoWirteMuchCard);
-                this.Invoke(deg, new object[] { win });
+                Myinvoke invoker = new Myinvoke(DoWriteMuchCard);
+                this.Invoke(invoker, new object[] { win });
                 return;
             }
 
@@ -568,7 +567,7 @@ namespace albeLix.Tools.EVipManager
             // txtKeyWord_Leave and in the designer.
             if (keyword == "关键字可输入会员ID、会员卡号、姓名、身份证号、联系电话进行查询") keyword = "";
             this.ListVipInfo = _vipInfoBll.GetVipInfoByType(this.tvVipType.SelectedNode.Name, this.txtCardIDEnd.Text.Trim(), this.txtCardIDStart.Text.Trim(),keyword , PageIndex, PageSize);
-            PageSum = _vipInfoBll.GetVipInfoByTypeSum(this.tvVipType.SelectedNode.Name, this.txtCardIDEnd.Text.Trim(), this.txtCardIDStart.Text.Trim(), keyword);
+            RecordCount = _vipInfoBll.GetVipInfoByTypeSum(this.tvVipType.SelectedNode.Name, this.txtCardIDEnd.Text.Trim(), this.txtCardIDStart.Text.Trim(), keyword);
 
             // This sorts only the current page after it has been fetched. Rows on other pages are
             // not ordered by start date.
@@ -667,8 +666,8 @@ namespace albeLix.Tools.EVipManager
 
         private void btnReadC_Click(object sender, EventArgs e)
         {
-            FrmCardSetup card = new FrmCardSetup();
-            card.ShowDialog();
+            FrmCardSetup frmSetup = new FrmCardSetup();
+            frmSetup.ShowDialog();
         }
 
         private void txtCardIDStart_KeyDown(object sender, KeyEventArgs e)
@@ -696,15 +695,15 @@ namespace albeLix.Tools.EVipManager
             // An amount that parses as a decimal is shown as is. Any other text is taken as
             // encrypted and decrypted.
             string vipamt =  this.dgvVipInfo.SelectedRows[0].Cells["residual_amt"].Value.ToString();
-            decimal buf = 0;
+            decimal residual = 0;
             try
             {
-                if (!Decimal.TryParse(vipamt, out buf))
+                if (!Decimal.TryParse(vipamt, out residual))
                 {
-                    buf = Gfunc.DecryptMoney(vipamt);
+                    residual = Gfunc.DecryptMoney(vipamt);
                     // The decrypted value is written back into the cell, so selecting the row
                     // again parses it and skips decryption.
-                    this.dgvVipInfo.SelectedRows[0].Cells["residual_amt"].Value = buf.ToString();
+                    this.dgvVipInfo.SelectedRows[0].Cells["residual_amt"].Value = residual.ToString();
                 }
             }
             catch (Exception ex)
@@ -718,13 +717,12 @@ namespace albeLix.Tools.EVipManager
 
         private void dgvVipInfo_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
-            int n1 = e.ColumnIndex;
-            List<t_rm_vip_info> dmyorder = this.dgvVipInfo.DataSource as List<t_rm_vip_info>;
-            if (dmyorder == null) return;
-            string colname = this.dgvVipInfo.Columns[n1].Name;
-            // SortOrder_ flips on every header click, including columns that are not handled
+            List<t_rm_vip_info> boundList = this.dgvVipInfo.DataSource as List<t_rm_vip_info>;
+            if (boundList == null) return;
+            string colname = this.dgvVipInfo.Columns[e.ColumnIndex].Name;
+            // sortOrder flips on every header click, including columns that are not handled
             // below. So the direction alternates across all columns, not per column.
-            if (SortOrder_ == 0)
+            if (sortOrder == 0)
             {
                 //升序
                 switch (colname)
@@ -734,18 +732,18 @@ namespace albeLix.Tools.EVipManager
                         // list. The sorted list is a new object, and ListVipInfo keeps its
                         // original order.
                         this.dgvVipInfo.DataSource = null;
-                        this.dgvVipInfo.DataSource = dmyorder.OrderBy(o => o.vip_start_date).ToList();
+                        this.dgvVipInfo.DataSource = boundList.OrderBy(o => o.vip_start_date).ToList();
                         break;
                     case "vip_end_date":
                         this.dgvVipInfo.DataSource = null;
-                        this.dgvVipInfo.DataSource = dmyorder.OrderBy(o => o.vip_end_date).ToList();
+                        this.dgvVipInfo.DataSource = boundList.OrderBy(o => o.vip_end_date).ToList();
                         break;
                     case "oper_date":
                         this.dgvVipInfo.DataSource = null;
-                        this.dgvVipInfo.DataSource = dmyorder.OrderBy(o => o.oper_date).ToList();
+                        this.dgvVipInfo.DataSource = boundList.OrderBy(o => o.oper_date).ToList();
                         break;
                 }
-                SortOrder_ = 1;
+                sortOrder = 1;
             }
             else
             {
@@ -753,18 +751,18 @@ namespace albeLix.Tools.EVipManager
                 {
                     case "vip_start_date":
                         this.dgvVipInfo.DataSource = null;
-                        this.dgvVipInfo.DataSource = dmyorder.OrderByDescending(o => o.vip_start_date).ToList();
+                        this.dgvVipInfo.DataSource = boundList.OrderByDescending(o => o.vip_start_date).ToList();
                         break;
                     case "vip_end_date":
                         this.dgvVipInfo.DataSource = null;
-                        this.dgvVipInfo.DataSource = dmyorder.OrderByDescending(o => o.vip_end_date).ToList();
+                        this.dgvVipInfo.DataSource = boundList.OrderByDescending(o => o.vip_end_date).ToList();
                         break;
                     case "oper_date":
                         this.dgvVipInfo.DataSource = null;
-                        this.dgvVipInfo.DataSource = dmyorder.OrderByDescending(o => o.oper_date).ToList();
+                        this.dgvVipInfo.DataSource = boundList.OrderByDescending(o => o.oper_date).ToList();
                         break;
                 }
-                SortOrder_ = 0;
+                sortOrder = 0;
             }
         }
 
@@ -798,7 +796,7 @@ namespace albeLix.Tools.EVipManager
         string GetChangetips()
         {
             string tips = "";
-            if (PageSum == 0)
+            if (RecordCount == 0)
             {
                 tips = "共0条记录。";
                 this.SetControlEnable("BtnUp", false);
@@ -807,12 +805,12 @@ namespace albeLix.Tools.EVipManager
             else
             {
                 // Example: 54 records at 30 per page gives 2 pages, and 60 records also gives 2.
-                int yeshu = DivRem(PageSum, PageSize);
-                // The per-page figure shown is the smaller of PageSize and PageSum. Example: 12
+                int pageCount = DivRem(RecordCount, PageSize);
+                // The per-page figure shown is the smaller of PageSize and RecordCount. Example: 12
                 // records shows 12 per page.
-                tips = String.Format("共{0}条记录，每页{1}条，共{2}页，当前为{3}页。", PageSum, PageSize > PageSum ? PageSum : PageSize, yeshu, PageIndex);
+                tips = String.Format("共{0}条记录，每页{1}条，共{2}页，当前为{3}页。", RecordCount, PageSize > RecordCount ? RecordCount : PageSize, pageCount, PageIndex);
                 // Previous is disabled on page 1 or when there is only one page.
-                if (PageIndex == 1 || yeshu == 1)
+                if (PageIndex == 1 || pageCount == 1)
                 {
                     this.SetControlEnable("BtnUp", false);
                 }
@@ -822,7 +820,7 @@ namespace albeLix.Tools.EVipManager
                 }
 
                 // Next is disabled on the last page or when there is only one page.
-                if (yeshu == PageIndex || yeshu == 1)
+                if (pageCount == PageIndex || pageCount == 1)
                 {
                     this.SetControlEnable("BtnDown", false);
                 }
@@ -841,9 +839,8 @@ namespace albeLix.Tools.EVipManager
         /// </summary>
         int DivRem(int a, int b)
         {
-            int m = 0;
-            int n = 0;
-            m = Math.DivRem(a, b, out n);
+            int n;
+            int m = Math.DivRem(a, b, out n);
             if (n > 0)
             {
                 m = m + 1;

@@ -102,7 +102,7 @@ namespace albeLix.Tools.EVipManager.BLL
              };
 
              // A null result maps to 0. count(1) itself always returns a row.
-             object obj = DbHelper.Instance.GetSingle(sql.ToString(), paras);
+             object obj = DbHelper.Instance.GetSingle(sql, paras);
 
              if (obj == null)
              {
@@ -156,7 +156,7 @@ namespace albeLix.Tools.EVipManager.BLL
              new SqlParameter("@key", keyWord)
              };
 
-            object obj = DbHelper.Instance.GetSingle(sql.ToString(), paras);
+            object obj = DbHelper.Instance.GetSingle(sql, paras);
 
             if (obj == null)
             {
@@ -261,7 +261,7 @@ namespace albeLix.Tools.EVipManager.BLL
                 List<t_rm_vip_type> myList = new List<t_rm_vip_type>();
                 // limit_times is defaulted to 0 in SQL so the Convert.ToDecimal below never sees
                 // an empty string.
-                string strSql = string.Format("select type_id,type_name,isnull(limit_times,0) as limit_times from t_rm_vip_type");
+                string strSql = "select type_id,type_name,isnull(limit_times,0) as limit_times from t_rm_vip_type";
                 DataTable dt = DbHelper.Instance.GetData(strSql);
                 if (dt != null)
                 {
@@ -673,24 +673,24 @@ namespace albeLix.Tools.EVipManager.BLL
             DateTime flowDate = DateTime.Now;
 
             string strSql = @"select residual_amt from t_rm_vip_info where  card_id = @card_id ";
-            string ob = string.Empty;
+            string residualCipher = string.Empty;
 
             try
             {
-                // A null card_id is sent as an empty string, which matches no card and leaves ob
-                // empty.
-                ob = SIString.TryStr(DbHelper.Instance.GetSingle(strSql, new SqlParameter[] { new SqlParameter("@card_id", model.card_id ?? string.Empty) }));
+                // A null card_id is sent as an empty string, which matches no card and leaves
+                // residualCipher empty.
+                residualCipher = SIString.TryStr(DbHelper.Instance.GetSingle(strSql, new SqlParameter[] { new SqlParameter("@card_id", model.card_id ?? string.Empty) }));
             
                 // The stored balance is an encrypted string, so it must be decrypted before any
                 // arithmetic.
-                curAmt = Gfunc.DecryptMoney(ob);
+                curAmt = Gfunc.DecryptMoney(residualCipher);
             }
-            catch (Exception errCode)
+            catch (Exception ex)
             {
-                LogHelper.Vip(string.Format("会员余额解密异常：[" + ob + "]  " + errCode.ToString()));
+                LogHelper.Vip(string.Format("会员余额解密异常：[" + residualCipher + "]  " + ex.ToString()));
                 // The error is rethrown rather than returned so no top-up proceeds on an unknown
                 // balance.
-                throw new Exception(string.Format("会员余额解密异常：" + errCode.Message));
+                throw new Exception(string.Format("会员余额解密异常：" + ex.Message));
             }              
 
             // One sheet number ties the save-list row, the payment row and the rebate call
@@ -712,21 +712,21 @@ namespace albeLix.Tools.EVipManager.BLL
             strSql = @"update t_rm_vip_info set save_amt = isnull(save_amt,0) + @save_amt, residual_amt = @residual_amt,acc_num = acc_num + @sendAcc,now_acc_num = now_acc_num + @sendAcc where card_id = @card_id ";
 
             // 保存会员余额为加密串
-            string n_curAmt = string.Empty;
+            string curAmtCipher = string.Empty;
             try
             {
                 // Encryption happens before anything is queued, so a failure here aborts with no
                 // writes.
-                n_curAmt = Gfunc.EncryptMoney(curAmt.ToString());
+                curAmtCipher = Gfunc.EncryptMoney(curAmt.ToString());
             }
             catch (Exception ex)
             {
                 LogHelper.Vip(string.Format("会员余额加密异常：" + ex.ToString()));
-                throw new Exception(string.Format("会员余额加密异常：" + ex.Message.ToString()));
+                throw new Exception(string.Format("会员余额加密异常：" + ex.Message));
             }
 
             sqlList.Add(new SqlScript(strSql, ScriptParameter.AsScriptParameter(new SqlParameter("@save_amt", saveMoney),
-                                                                                new SqlParameter("@residual_amt", n_curAmt),
+                                                                                new SqlParameter("@residual_amt", curAmtCipher),
                                                                                 new SqlParameter("@card_id", model.card_id),
                                                                                 new SqlParameter("@sendAcc", sendAcc)
                                                                                 )));
@@ -798,7 +798,7 @@ namespace albeLix.Tools.EVipManager.BLL
             try
             {
                 //储值送倍数积分
-                if (!("1".Equals(sendCnt)) && sendCnt > 1)
+                if (sendCnt > 1)
                 {
                     strSql = @" exec  pr_vip_save_rebate_set @voucher_no,@card_id,@send_cnt,@send_amt,@oper_id,@login_branch_no";
                     sqlList.Add(new SqlScript(strSql, ScriptParameter.AsScriptParameter(paras)));
@@ -896,12 +896,12 @@ namespace albeLix.Tools.EVipManager.BLL
             };
             object obj = DbHelper.Instance.GetSingle(selectSql.ToString(), para);
             // MAX over no rows gives DBNull. Its empty text fails TryParse, so the result stays 0.
-            decimal rechg2sentacc = 0m;
+            decimal sentAcc = 0m;
             if (obj != null)
             {
-                decimal.TryParse(obj.ToString(), out rechg2sentacc);
+                decimal.TryParse(obj.ToString(), out sentAcc);
             }
-            return rechg2sentacc;
+            return sentAcc;
 
         }
 
@@ -1058,9 +1058,9 @@ namespace albeLix.Tools.EVipManager.BLL
             string strErr = "";            
             try
             {
-                // The parameter names in GetModelParamete must cover every placeholder in
+                // The parameter names in GetModelParameters must cover every placeholder in
                 // GetInsertSql, since SqlClient binds by name.
-                if (DbHelper.Instance.ExecuteSql(GetInsertSql(), GetModelParamete(model)) > 0)
+                if (DbHelper.Instance.ExecuteSql(GetInsertSql(), GetModelParameters(model)) > 0)
                 {
                     strErr = "";
                 }
@@ -1105,7 +1105,7 @@ namespace albeLix.Tools.EVipManager.BLL
         {
             StringBuilder strSql = new StringBuilder();
             // Column list and values list must stay in the same order and count. Each placeholder
-            // must have a same-named parameter in GetModelParamete.
+            // must have a same-named parameter in GetModelParameters.
             strSql.Append("insert into t_rm_vip_info(card_id,card_no,card_type,vip_name,vip_sex,vip_tel,mobile,vip_email,social_id,bth_flag,birthday,vip_add,vip_zip,vip_tax,vip_start_date,vip_end_date,sav_start_date,sav_end_date,");
             strSql.Append("use_num,save_amt,residual_amt,consum_amt,consum_count,card_status,now_acc_num,acc_num,dec_num,branch_no,oper_date,pass,father_card,item_amt,source_card_id,marriage,homeplace,reg_place,live_place,company,");
             strSql.Append("duty,degree,salary_level,nation,height,weight,blood_type,favor,vip_credentials,vip_work,vip_intent,photo,picture_type,vip_add1,memo,vip_add2,annex_property1,annex_property2,annex_property3,annex_property4,");
@@ -1126,7 +1126,7 @@ namespace albeLix.Tools.EVipManager.BLL
         /// </summary>
         /// <param name="model"></param>
         /// <returns></returns>
-        public SqlParameter[] GetModelParamete(t_rm_vip_info model)
+        public SqlParameter[] GetModelParameters(t_rm_vip_info model)
         {
             SqlParameter[] parameters = {
 					new SqlParameter("@card_id", SqlDbType.VarChar,20),

@@ -215,8 +215,8 @@ namespace albeLix.Tools.EVipManager.Device
 
             string text = cardId.PadRight(31) + "/";
             text = Gfunc.Encrypt(text);
-            byte[] read_data = Encoding.Default.GetBytes(text);
-            int result = swr_4442(icdev, 32, 32, read_data);
+            byte[] write_data = Encoding.Default.GetBytes(text);
+            int result = swr_4442(icdev, 32, 32, write_data);
             if (result != 0)
             {
                 dv_beep(icdev, 20);
@@ -395,8 +395,8 @@ namespace albeLix.Tools.EVipManager.Device
             strAmt = thisAmount.ToString();
             strAmt = strAmt.PadRight(31) + "/";
             strAmt = Gfunc.Encrypt(strAmt);
-            byte[] read_data = Encoding.Default.GetBytes(strAmt);
-            rValue = swr_4442(icdev, 96, 32, read_data).ToString();
+            byte[] write_data = Encoding.Default.GetBytes(strAmt);
+            rValue = swr_4442(icdev, 96, 32, write_data).ToString();
             if (!rValue.Equals("0"))
             {
                 dv_beep(icdev, 20);
@@ -656,8 +656,8 @@ namespace albeLix.Tools.EVipManager.Device
 
                 string text = _CardNum.PadRight(31) + "/";
                 text = Gfunc.Encrypt(text);
-                byte[] read_data = Encoding.Default.GetBytes(text);
-                int result = swr_4442(icdev, 135, 32, read_data);
+                byte[] write_data = Encoding.Default.GetBytes(text);
+                int result = swr_4442(icdev, 135, 32, write_data);
                 if (result != 0)
                 {
                     return false;

@@ -92,9 +92,9 @@ namespace albeLix.Tests
             Assert.False(ComFunc.GetCardNoFromIC(ref cardNo, ref amount, ref msg, "other", "Red"));
             Assert.Equal("后台设置卡密码和输入的卡密码不符合！", msg);
             string id = Read();
-            Assert.False(ComFunc.outpwd(ref id, ref msg, ""));
+            Assert.False(ComFunc.ClearCardPwd(ref id, ref msg, ""));
             Assert.Equal("后台设置卡密码和输入的卡密码不符合！", msg);
-            Assert.True(ComFunc.outpwd(ref id, ref msg, "k12345"), msg);
+            Assert.True(ComFunc.ClearCardPwd(ref id, ref msg, "k12345"), msg);
             SetM1Password("");
             Assert.Equal("", Read());
         }
