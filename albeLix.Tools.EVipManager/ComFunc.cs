@@ -120,7 +120,7 @@ namespace albeLix.Tools.EVipManager
             string icType = string.Empty;
             string rdType = string.Empty;
             string rdcom = string.Empty;
-            string md = string.Empty;
+            string m1Pass = string.Empty;
             int rdbaud = 0;
 
             if (!CheckICParm(ref icType, ref rdType, ref rdbaud, ref rdcom, ref msg))
@@ -130,7 +130,7 @@ namespace albeLix.Tools.EVipManager
 
             if (icType=="M1")
             {
-               md= ComFunc.GetSysParm("M1", "").Trim();
+               m1Pass= ComFunc.GetSysParm("M1", "").Trim();
             }
 
             IReadWriter rw = null;
@@ -158,12 +158,12 @@ namespace albeLix.Tools.EVipManager
                     if (rdcom.ToLower()=="usb")
                     {
                         rw = new RW_USB_SLE4442();
-                        rw.Init(rdcom, rdbaud, md);                     
+                        rw.Init(rdcom, rdbaud, m1Pass);                     
                     }
                     else
                     {
                         rw = new RW_SLE4442();
-                        rw.Init(rdcom, rdbaud, md);
+                        rw.Init(rdcom, rdbaud, m1Pass);
                     }
 
                     // SLE4442 cards get SetCardId only, not MakCard. Returning inside try still
@@ -178,13 +178,13 @@ namespace albeLix.Tools.EVipManager
                 else if (rdType == "非接触IC卡(YLE-280)")
                 {
                     icType = "M1";
-                    md = ComFunc.GetSysParm("M1", "").Trim();
+                    m1Pass = ComFunc.GetSysParm("M1", "").Trim();
                     rw = new RW_YLE_280();
                 }
 
                 // If the settings match no branch, rw is still null here. The resulting exception
                 // is logged, shown and returned through msg.
-                rw.Init(rdcom, rdbaud, md);
+                rw.Init(rdcom, rdbaud, m1Pass);
                 rw.MakCard(cardNo);
                 rw.SetCardId(cardNo);
             }
@@ -218,7 +218,7 @@ namespace albeLix.Tools.EVipManager
             string icType = string.Empty;
             string rdType = string.Empty;
             string rdcom = string.Empty;
-            string md = string.Empty;
+            string m1Pass = string.Empty;
             int rdbaud = 0;
 
             if (!CheckICParm(ref icType, ref rdType, ref rdbaud, ref rdcom, ref msg))
@@ -232,7 +232,7 @@ namespace albeLix.Tools.EVipManager
             {
                 if (icType == "M1")
                 {
-                    md = ComFunc.GetSysParm("M1", "").Trim();
+                    m1Pass = ComFunc.GetSysParm("M1", "").Trim();
                     rw = new RW_X86_MW_RF35LT_M1();
                     if (rdType == "龙飞RF-01")
                     {
@@ -242,13 +242,13 @@ namespace albeLix.Tools.EVipManager
                     {
                         rw = new D3_M1();
                     }
-                    rw.Init(rdcom, rdbaud, md);
+                    rw.Init(rdcom, rdbaud, m1Pass);
 
                     // The password is checked only when both the stored M1 password and the
                     // entered one are non-empty. If either is blank, the read goes ahead.
-                    if (md.Trim() != "" && pwd.Trim() != "")
+                    if (m1Pass.Trim() != "" && pwd.Trim() != "")
                     {
-                        if (md.Trim()!= pwd.Trim())
+                        if (m1Pass.Trim()!= pwd.Trim())
                         {
                             msg = "后台设置卡密码和输入的卡密码不符合！";
                             return false;
@@ -260,7 +260,7 @@ namespace albeLix.Tools.EVipManager
                     if (rdcom.ToLower() == "usb")
                     {
                         rw = new RW_USB_SLE4442();
-                        rw.Init(rdcom, rdbaud, md);
+                        rw.Init(rdcom, rdbaud, m1Pass);
                     }
                     else
                     {
@@ -272,13 +272,13 @@ namespace albeLix.Tools.EVipManager
                             return true;
                         }
                         rw = new RW_SLE4442();
-                        rw.Init(rdcom, rdbaud, md);
+                        rw.Init(rdcom, rdbaud, m1Pass);
                     }
                 }
                 else if (icType == "SLE4428")
                 {
                     rw = new RW_SLE4428();
-                    rw.Init(rdcom, rdbaud, md);
+                    rw.Init(rdcom, rdbaud, m1Pass);
                     if (readOrWrite == "Write") 
                     {
                         try
@@ -307,13 +307,13 @@ namespace albeLix.Tools.EVipManager
                 else if (rdType == "非接触IC卡(YLE-280)")
                 {
                     icType = "M1";
-                    md = ComFunc.GetSysParm("M1", "").Trim();
+                    m1Pass = ComFunc.GetSysParm("M1", "").Trim();
                     rw = new RW_YLE_280();
-                    rw.Init(rdcom, rdbaud, md);
+                    rw.Init(rdcom, rdbaud, m1Pass);
 
-                    if (md.Trim() != "" && pwd.Trim() != "")
+                    if (m1Pass.Trim() != "" && pwd.Trim() != "")
                     {
-                        if (md.Trim() != pwd.Trim())
+                        if (m1Pass.Trim() != pwd.Trim())
                         {
                             msg = "后台设置卡密码和输入的卡密码不符合！";
                             return false;
@@ -357,7 +357,7 @@ namespace albeLix.Tools.EVipManager
             string icType = string.Empty;
             string rdType = string.Empty;
             string rdcom = string.Empty;
-            string md = string.Empty;
+            string m1Pass = string.Empty;
             int rdbaud = 0;
 
             if (!CheckICParm(ref icType, ref rdType, ref rdbaud, ref rdcom, ref msg))
@@ -365,7 +365,7 @@ namespace albeLix.Tools.EVipManager
                 return false;
             }
 
-            md=ComFunc.GetSysParm("M1", "").Trim();
+            m1Pass=ComFunc.GetSysParm("M1", "").Trim();
 
             try
             {
@@ -378,10 +378,10 @@ namespace albeLix.Tools.EVipManager
                 }else if (rdType == "非接触IC卡(YLE-280)")
                 {
                     icType = "M1";
-                    md = ComFunc.GetSysParm("M1", "").Trim();
+                    m1Pass = ComFunc.GetSysParm("M1", "").Trim();
                     rw = new RW_YLE_280();
                 }
-                rw.Init(rdcom, rdbaud, md);
+                rw.Init(rdcom, rdbaud, m1Pass);
                 rw.BlankOut(cardNo);
             }
             catch (Exception exc)
@@ -422,7 +422,7 @@ namespace albeLix.Tools.EVipManager
             string icType = string.Empty;
             string rdType = string.Empty;
             string rdcom = string.Empty;
-            string md = string.Empty;
+            string m1Pass = string.Empty;
             int rdbaud = 0;
 
             if (!CheckICParm(ref icType, ref rdType, ref rdbaud, ref rdcom, ref msg))
@@ -437,7 +437,7 @@ namespace albeLix.Tools.EVipManager
                 return true;
             }
 
-            md = ComFunc.GetSysParm("M1", "").Trim();
+            m1Pass = ComFunc.GetSysParm("M1", "").Trim();
 
             try
             {
@@ -449,12 +449,12 @@ namespace albeLix.Tools.EVipManager
                 else if (rdType == "非接触IC卡(YLE-280)")
                 {
                     icType = "M1";
-                    md = ComFunc.GetSysParm("M1", "").Trim();
+                    m1Pass = ComFunc.GetSysParm("M1", "").Trim();
                     rw = new RW_YLE_280();
                 }
 
 
-                rw.Init(rdcom, rdbaud, md);
+                rw.Init(rdcom, rdbaud, m1Pass);
 
                 cardpwd= rw.GetCardPass();
             }
@@ -473,7 +473,7 @@ namespace albeLix.Tools.EVipManager
             string icType = string.Empty;
             string rdType = string.Empty;
             string rdcom = string.Empty;
-            string md = string.Empty;
+            string m1Pass = string.Empty;
             int rdbaud = 0;
 
             if (!CheckICParm(ref icType, ref rdType, ref rdbaud, ref rdcom, ref msg))
@@ -487,13 +487,13 @@ namespace albeLix.Tools.EVipManager
                 return false ;
             }
 
-            md = ComFunc.GetSysParm("M1", "").Trim();
+            m1Pass = ComFunc.GetSysParm("M1", "").Trim();
 
             // Unlike the read path, this check applies when either side is non-empty. A blank
             // entry against a stored password is refused, and so is the reverse.
-            if (md.Trim() != "" || pwd.Trim() != "")
+            if (m1Pass.Trim() != "" || pwd.Trim() != "")
             {
-                if (md.Trim() != pwd.Trim())
+                if (m1Pass.Trim() != pwd.Trim())
                 {
                     msg = "后台设置卡密码和输入的卡密码不符合！";
                     return false;
@@ -508,13 +508,13 @@ namespace albeLix.Tools.EVipManager
                 if (rdType == "龙飞RF-01")
                 {
                     IReadWriter rw = new RW_X86_LF_M1();
-                    rw.Init(rdcom, rdbaud, md);
+                    rw.Init(rdcom, rdbaud, m1Pass);
                     rw.BlankOut(cardId);
                 }
                 else
                 {
                     RW_X86_MW_RF35LT_M1 rw = new RW_X86_MW_RF35LT_M1();
-                    rw.Init(rdcom, rdbaud, md);
+                    rw.Init(rdcom, rdbaud, m1Pass);
                     rw.BlankOut(cardId);
                 }
 

@@ -137,9 +137,9 @@ namespace albeLix.Tools.EVipManager.Device
             if (srd_4428(icdev, 32, 32, sread) != 0)
             {
                 dv_beep(icdev, 20);
-                string ss = icdev.ToString() + ",读卡号失败!不能写卡!";
+                string errText = icdev.ToString() + ",读卡号失败!不能写卡!";
                 ic_exit(icdev);
-                throw new ApplicationException(ss);
+                throw new ApplicationException(errText);
             }
 
             //读到的卡号
@@ -387,9 +387,9 @@ namespace albeLix.Tools.EVipManager.Device
             if (ll_result != 0)
             {
                 dv_beep(icdev, 20);
-                string ss = ll_result.ToString() + ",";
+                string errText = ll_result.ToString() + ",";
                 ic_exit(icdev);
-                throw new ApplicationException(ss);
+                throw new ApplicationException(errText);
             }
 
             ic_exit(icdev);
@@ -492,9 +492,9 @@ namespace albeLix.Tools.EVipManager.Device
             if (ll_result != 0)
             {
                 dv_beep(icdev, 20);
-                string ss = ll_result.ToString() + ",";
+                string errText = ll_result.ToString() + ",";
                 ic_exit(icdev);
-                throw new ApplicationException(ss);
+                throw new ApplicationException(errText);
             }
 
             ic_exit(icdev);
@@ -512,9 +512,9 @@ namespace albeLix.Tools.EVipManager.Device
             if (srd_4428((short)icdev, 96, 32, sread) != 0)
             {
                 dv_beep(icdev, 20);
-                string ss = icdev.ToString() + ",读卡余额失败!";
+                string errText = icdev.ToString() + ",读卡余额失败!";
                 ic_exit(icdev);
-                throw new ApplicationException(ss);
+                throw new ApplicationException(errText);
             }
 
             string cardid = sread.ToString();

@@ -108,9 +108,9 @@ namespace albeLix.Tools.EVipManager.Device
             if (srd_4442(icdev, 32, 32, read_data) != 0)
             {
                 dv_beep(icdev, 20);
-                string ss = icdev.ToString() + ",读卡号失败!不能写卡!";
+                string errText = icdev.ToString() + ",读卡号失败!不能写卡!";
                 ic_exit(icdev);
-                throw new ApplicationException(ss);
+                throw new ApplicationException(errText);
             }
             string readData = read_data.ToString();
 
@@ -220,9 +220,9 @@ namespace albeLix.Tools.EVipManager.Device
             if (result != 0)
             {
                 dv_beep(icdev, 20);
-                string ss = result.ToString() + ",";
+                string errText = result.ToString() + ",";
                 ic_exit(icdev);
-                throw new ApplicationException(ss);
+                throw new ApplicationException(errText);
             }
             //结束操作
             ic_exit(icdev);
@@ -315,9 +315,9 @@ namespace albeLix.Tools.EVipManager.Device
             if (srd_4442((short)icdev, 96, 32, r_data) != 0)
             {
                 dv_beep(icdev, 20); 
-                string ss = icdev.ToString() + ",读卡余额失败!";
+                string errText = icdev.ToString() + ",读卡余额失败!";
                 ic_exit(icdev);
-                throw new ApplicationException(ss);
+                throw new ApplicationException(errText);
             }
             //结束读取
             string readData = r_data.ToString();
