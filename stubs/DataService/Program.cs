@@ -87,7 +87,7 @@ namespace DataService
                 string body;
                 using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8))
                     body = reader.ReadToEnd();
-                var path = ctx.Request.Url.AbsolutePath.Replace('\\', '/').Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+                var path = ctx.Request.Url.AbsolutePath.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
                 string call = path.Length >= 2 ? (path[path.Length - 2] + "/" + path[path.Length - 1]).ToLowerInvariant() : "";
                 reply = Dispatch(call, body);
                 if (reply == null)
